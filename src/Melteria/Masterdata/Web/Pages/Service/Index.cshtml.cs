@@ -1,0 +1,15 @@
+using Microsoft.AspNetCore.Authorization;
+using Volo.Abp.AspNetCore.Mvc.UI.Bootstrap.TagHelpers.Modal;
+
+namespace Melteria.Masterdata.Web.Pages.Service;
+
+/// <summary>
+/// Only checks the Masterdata.Service permission; OnGet just renders the page.
+/// </summary>
+[Authorize("Masterdata.Service")]
+public class IndexModel : MasterdataPageModel
+{
+    public void OnGet()
+    {
+    }
+}
