@@ -1,0 +1,6 @@
+namespace Melteria.Masterdata;
+
+public static class MasterdataDomainErrorCodes
+{
+    public const string UploadOrDownloadInProgress = "Masterdata:UploadOrDownloadInProgress";
+}

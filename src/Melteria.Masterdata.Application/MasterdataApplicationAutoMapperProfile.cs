@@ -1,0 +1,10 @@
+using AutoMapper;
+
+namespace Melteria.Masterdata;
+
+public class MasterdataApplicationAutoMapperProfile : Profile
+{
+    public MasterdataApplicationAutoMapperProfile()
+    {
+    }
+}

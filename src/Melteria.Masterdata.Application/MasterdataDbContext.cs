@@ -1,0 +1,7 @@
+using Microsoft.EntityFrameworkCore;
+
+namespace Melteria.Masterdata;
+
+public class MasterdataDbContext(DbContextOptions<MasterdataDbContext> options) : DbContext(options)
+{
+}

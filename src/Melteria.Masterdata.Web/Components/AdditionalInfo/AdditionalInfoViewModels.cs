@@ -1,0 +1,9 @@
+namespace Melteria.Masterdata.Web.Components.AdditionalInfo;
+
+public class AdditionalInfoTypeViewModel
+{
+}
+
+public class AdditionalInfoViewModel
+{
+}

@@ -1,0 +1,7 @@
+namespace Melteria.Shared.DocumentTypes;
+
+public enum CoveragePlanDocumentType
+{
+    CommonFiles,
+    BenefitsFiles
+}

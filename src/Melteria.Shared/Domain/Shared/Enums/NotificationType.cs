@@ -1,0 +1,7 @@
+namespace Melteria.Shared.Domain.Shared.Enums;
+
+public enum NotificationType
+{
+    NoFile,
+    WrongFileType
+}

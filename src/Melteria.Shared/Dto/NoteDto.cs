@@ -1,0 +1,6 @@
+namespace Melteria.Shared.Dto;
+
+public class NoteDto
+{
+    public string Text { get; set; }
+}

@@ -1,0 +1,43 @@
+using System.Net;
+using System.Text.RegularExpressions;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Mvc.Testing;
+
+namespace Melteria.Masterdata.Tests;
+
+/// <summary>The real host on its own temporary SQLite file.</summary>
+public class MasterdataFactory : WebApplicationFactory<Program>
+{
+    private readonly string databasePath = Path.Combine(Path.GetTempPath(), $"masterdata-{Guid.NewGuid():N}.db");
+
+    protected override void ConfigureWebHost(IWebHostBuilder builder)
+    {
+        builder.UseSetting("ConnectionStrings:Default", $"Data Source={databasePath};Pooling=false");
+        builder.UseSetting("Abp:Telemetry:IsEnabled", "false");
+    }
+
+    public HttpClient CreateAnonymousClient() => CreateClient(new WebApplicationFactoryClientOptions { AllowAutoRedirect = false });
+
+    public async Task<HttpClient> SignInAsync(string userName)
+    {
+        var client = CreateAnonymousClient();
+        var response = await PostFormAsync(client, "/Account/Login", new() { ["UserName"] = userName });
+        Assert.Equal(HttpStatusCode.Redirect, response.StatusCode);
+        return client;
+    }
+
+    /// <summary>Opens the page for its antiforgery token, then posts the fields to it.</summary>
+    public static async Task<HttpResponseMessage> PostFormAsync(HttpClient client, string url, Dictionary<string, string> fields, string handler = null)
+    {
+        var page = await client.GetStringAsync(url);
+        fields["__RequestVerificationToken"] = Regex.Match(page, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;
+        var target = handler == null ? url : url + (url.Contains('?') ? "&" : "?") + "handler=" + handler;
+        return await client.PostAsync(target, new FormUrlEncodedContent(fields));
+    }
+
+    protected override void Dispose(bool disposing)
+    {
+        base.Dispose(disposing);
+        File.Delete(databasePath);
+    }
+}
