@@ -2,6 +2,7 @@ using System.Net;
 using System.Text.RegularExpressions;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.Extensions.DependencyInjection;
 
 namespace Melteria.Masterdata.Tests;
 
@@ -33,6 +34,13 @@ public class MasterdataFactory : WebApplicationFactory<Program>
         fields["__RequestVerificationToken"] = Regex.Match(page, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;
         var target = handler == null ? url : url + (url.Contains('?') ? "&" : "?") + "handler=" + handler;
         return await client.PostAsync(target, new FormUrlEncodedContent(fields));
+    }
+
+    /// <summary>Runs work with a service of the host in a scope of its own.</summary>
+    public async Task<TResult> WithServiceAsync<TService, TResult>(Func<TService, Task<TResult>> work)
+    {
+        using var scope = Services.CreateScope();
+        return await work(scope.ServiceProvider.GetRequiredService<TService>());
     }
 
     protected override void Dispose(bool disposing)
