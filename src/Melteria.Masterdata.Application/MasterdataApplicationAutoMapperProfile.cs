@@ -15,5 +15,21 @@ public class MasterdataApplicationAutoMapperProfile : Profile
         CreateMap<CreateUpdateCallSubReasonDto, CallSubReason>(MemberList.Source);
         CreateMap<CallSubType, CallSubTypeDto>();
         CreateMap<CreateUpdateCallSubTypeDto, CallSubType>(MemberList.Source);
+        MapLookup<Lookups.CancelReason, CancelReason.CancelReasonDto>();
+        MapLookup<Lookups.DiscountReason, DiscountReason.DiscountReasonDto>();
+        MapLookup<Lookups.RefundReason, RefundReason.RefundReasonDto>();
+        MapLookup<Lookups.ServiceGroup, ServiceGroup.ServiceGroupDto>();
+        MapLookup<Lookups.ServiceType, ServiceType.ServiceTypeDto>();
+        MapLookup<Lookups.Title, Title.TitleDto>();
+        MapLookup<Lookups.State, State.StateDto>();
+        CreateMap<Lookups.Region, Region.RegionDto>();
+        CreateMap<Region.CreateUpdateRegionDto, Lookups.Region>(MemberList.Source);
+    }
+
+    /// <summary>A lookup's DTO is also its input; the input's Id never overwrites the entity's.</summary>
+    private void MapLookup<TEntity, TDto>() where TEntity : Entity
+    {
+        CreateMap<TEntity, TDto>();
+        CreateMap<TDto, TEntity>(MemberList.None).ForMember(entity => entity.Id, options => options.Ignore());
     }
 }

@@ -7,6 +7,8 @@ namespace Melteria.Masterdata.CancelReason
     public interface ICancelReasonAppService : IApplicationService
     {
         Task<CancelReasonDto> GetAsync(Guid id);
+        Task<CancelReasonDto> CreateAsync(CancelReasonDto input);
+        Task<CancelReasonDto> UpdateAsync(Guid id, CancelReasonDto input);
     }
 
     public class CancelReasonDto : EntityDto<Guid>
@@ -20,6 +22,8 @@ namespace Melteria.Masterdata.DiscountReason
     public interface IDiscountReasonAppService : IApplicationService
     {
         Task<DiscountReasonDto> GetAsync(Guid id);
+        Task<DiscountReasonDto> CreateAsync(DiscountReasonDto input);
+        Task<DiscountReasonDto> UpdateAsync(Guid id, DiscountReasonDto input);
     }
 
     public class DiscountReasonDto : EntityDto<Guid>
@@ -33,6 +37,8 @@ namespace Melteria.Masterdata.RefundReason
     public interface IRefundReasonAppService : IApplicationService
     {
         Task<RefundReasonDto> GetAsync(Guid id);
+        Task<RefundReasonDto> CreateAsync(RefundReasonDto input);
+        Task<RefundReasonDto> UpdateAsync(Guid id, RefundReasonDto input);
     }
 
     public class RefundReasonDto : EntityDto<Guid>
@@ -46,6 +52,8 @@ namespace Melteria.Masterdata.ServiceGroup
     public interface IServiceGroupAppService : IApplicationService
     {
         Task<ActionResult<ServiceGroupDto>> GetAsync(Guid id);
+        Task<ServiceGroupDto> CreateAsync(ServiceGroupDto input);
+        Task<ServiceGroupDto> UpdateAsync(Guid id, ServiceGroupDto input);
     }
 
     public class ServiceGroupDto : EntityDto<Guid>
@@ -59,6 +67,8 @@ namespace Melteria.Masterdata.ServiceType
     public interface IServiceTypeAppService : IApplicationService
     {
         Task<ActionResult<ServiceTypeDto>> GetAsync(Guid id);
+        Task<ServiceTypeDto> CreateAsync(ServiceTypeDto input);
+        Task<ServiceTypeDto> UpdateAsync(Guid id, ServiceTypeDto input);
     }
 
     public class ServiceTypeDto : EntityDto<Guid>
@@ -72,6 +82,8 @@ namespace Melteria.Masterdata.Title
     public interface ITitleAppService : IApplicationService
     {
         Task<ActionResult<TitleDto>> GetAsync(Guid id);
+        Task<TitleDto> CreateAsync(TitleDto input);
+        Task<TitleDto> UpdateAsync(Guid id, TitleDto input);
     }
 
     public class TitleDto : EntityDto<Guid>

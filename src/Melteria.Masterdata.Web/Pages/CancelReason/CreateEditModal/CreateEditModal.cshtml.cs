@@ -30,4 +30,18 @@ public class IndexModel : MasterdataPageModel
             CancelReason = await _appService.GetAsync(Id);
         }
     }
+
+    public async Task<IActionResult> OnPostAsync()
+    {
+        // An empty Id creates a new record; any other updates it.
+        if (Id == Guid.Empty)
+        {
+            await _appService.CreateAsync(CancelReason);
+        }
+        else
+        {
+            await _appService.UpdateAsync(Id, CancelReason);
+        }
+        return NoContent();
+    }
 }

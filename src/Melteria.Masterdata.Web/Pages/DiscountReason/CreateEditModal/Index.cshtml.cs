@@ -31,4 +31,18 @@ public class IndexModel : MasterdataPageModel
             DiscountReason = await _appService.GetAsync(Id);
         }
     }
+
+    public async Task<IActionResult> OnPostAsync()
+    {
+        // An empty Id creates a new record; any other updates it.
+        if (Id == Guid.Empty)
+        {
+            await _appService.CreateAsync(DiscountReason);
+        }
+        else
+        {
+            await _appService.UpdateAsync(Id, DiscountReason);
+        }
+        return NoContent();
+    }
 }

@@ -34,5 +34,19 @@ namespace Melteria.Masterdata.Web.Pages.ServiceGroup.CreateEditModal
                 ServiceGroup = (await AppService.GetAsync(Id)).Value;
             }
         }
+
+        public async Task<IActionResult> OnPostAsync()
+        {
+            // An empty Id creates a new record; any other updates it.
+            if (Id == Guid.Empty)
+            {
+                await AppService.CreateAsync(ServiceGroup);
+            }
+            else
+            {
+                await AppService.UpdateAsync(Id, ServiceGroup);
+            }
+            return NoContent();
+        }
     }
 }

@@ -34,5 +34,19 @@ namespace Melteria.Masterdata.Web.Pages.ServiceType.CreateEditModal
                 ServiceType = (await AppService.GetAsync(Id)).Value;
             }
         }
+
+        public async Task<IActionResult> OnPostAsync()
+        {
+            // An empty Id creates a new record; any other updates it.
+            if (Id == Guid.Empty)
+            {
+                await AppService.CreateAsync(ServiceType);
+            }
+            else
+            {
+                await AppService.UpdateAsync(Id, ServiceType);
+            }
+            return NoContent();
+        }
     }
 }

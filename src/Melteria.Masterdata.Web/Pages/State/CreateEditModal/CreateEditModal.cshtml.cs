@@ -40,5 +40,19 @@ namespace Melteria.Masterdata.Web.Pages.State.CreateEditModal
                 State = (await AppService.GetAsync(Id)).Value;
             }
         }
+
+        public async Task<IActionResult> OnPostAsync()
+        {
+            // An empty Id creates a new record; any other updates it.
+            if (Id == Guid.Empty)
+            {
+                await AppService.CreateAsync(State);
+            }
+            else
+            {
+                await AppService.UpdateAsync(Id, State);
+            }
+            return NoContent();
+        }
     }
 }

@@ -36,4 +36,18 @@ public class IndexModel : MasterdataPageModel
             this.Title = dto.Value;
         }
     }
+
+    public async Task<IActionResult> OnPostAsync()
+    {
+        // An empty Id creates a new record; any other updates it.
+        if (Id == Guid.Empty)
+        {
+            await AppService.CreateAsync(Title);
+        }
+        else
+        {
+            await AppService.UpdateAsync(Id, Title);
+        }
+        return NoContent();
+    }
 }
