@@ -24,6 +24,10 @@ public class MasterdataApplicationAutoMapperProfile : Profile
         MapLookup<Lookups.State, State.StateDto>();
         CreateMap<Lookups.Region, Region.RegionDto>();
         CreateMap<Region.CreateUpdateRegionDto, Lookups.Region>(MemberList.Source);
+        CreateMap<Modalities.Modality, Modality.ModalityDto>();
+        MapLookup<Modalities.ModalityService, ModalityService.ModalityServiceDto>();
+        MapLookup<Modalities.ModalityPerformerSchedule, ModalityPerformerSchedule.ModalityPerformerScheduleDto>();
+        MapLookup<Modalities.ModalityProcedureSchedule, ModalityProcedureSchedule.ModalityProcedureScheduleDto>();
     }
 
     /// <summary>A lookup's DTO is also its input; the input's Id never overwrites the entity's.</summary>

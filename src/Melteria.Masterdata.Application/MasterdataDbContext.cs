@@ -17,4 +17,14 @@ public class MasterdataDbContext(DbContextOptions<MasterdataDbContext> options) 
     public DbSet<Lookups.Title> Titles => Set<Lookups.Title>();
     public DbSet<Lookups.State> States => Set<Lookups.State>();
     public DbSet<Lookups.Region> Regions => Set<Lookups.Region>();
+    public DbSet<Modalities.Modality> Modalities => Set<Modalities.Modality>();
+    public DbSet<Modalities.Performer> Performers => Set<Modalities.Performer>();
+    public DbSet<Modalities.Service> Services => Set<Modalities.Service>();
+    public DbSet<Modalities.ModalityService> ModalityServices => Set<Modalities.ModalityService>();
+    public DbSet<Modalities.ModalityPerformerSchedule> ModalityPerformerSchedules => Set<Modalities.ModalityPerformerSchedule>();
+    public DbSet<Modalities.ModalityProcedureSchedule> ModalityProcedureSchedules => Set<Modalities.ModalityProcedureSchedule>();
+
+    /// <summary>Times are kept as ticks so SQLite can sort and compare them.</summary>
+    protected override void ConfigureConventions(ModelConfigurationBuilder configurationBuilder) =>
+        configurationBuilder.Properties<TimeSpan>().HaveConversion<long>();
 }

@@ -1,4 +1,7 @@
+using Hangfire;
 using Melteria.Masterdata.Web;
+using Melteria.Shared.Domain.Shared.IoSettings;
+using Newtonsoft.Json;
 using Volo.Abp.Modularity;
 
 namespace Melteria.Masterdata.Web.Host;
@@ -16,5 +19,14 @@ public class MasterdataWebHostModule : AbpModule
             mvcBuilder.AddNewtonsoftJson();
             mvcBuilder.AddConventionalControllers(typeof(MasterdataApplicationModule).Assembly);
         });
+    }
+
+    public override void ConfigureServices(ServiceConfigurationContext context)
+    {
+        // Queued jobs keep their arguments as JSON; an uploaded file travels with its content.
+        context.Services.AddHangfire(configuration => configuration
+            .UseInMemoryStorage()
+            .UseSerializerSettings(new JsonSerializerSettings { Converters = { new FormFileJsonConverter() } }));
+        context.Services.AddHangfireServer();
     }
 }

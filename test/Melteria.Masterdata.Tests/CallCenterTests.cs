@@ -4,7 +4,8 @@ using Microsoft.EntityFrameworkCore;
 
 namespace Melteria.Masterdata.Tests;
 
-public class CallCenterTests : IClassFixture<MasterdataFactory>
+[Collection(MasterdataCollection.Name)]
+public class CallCenterTests
 {
     private readonly MasterdataFactory factory;
 

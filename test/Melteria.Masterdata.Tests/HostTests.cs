@@ -2,7 +2,8 @@ using System.Net;
 
 namespace Melteria.Masterdata.Tests;
 
-public class HostTests : IClassFixture<MasterdataFactory>
+[Collection(MasterdataCollection.Name)]
+public class HostTests
 {
     private readonly MasterdataFactory factory;
 

@@ -6,7 +6,8 @@ using Newtonsoft.Json.Linq;
 
 namespace Melteria.Masterdata.Tests;
 
-public class LookupTests : IClassFixture<MasterdataFactory>
+[Collection(MasterdataCollection.Name)]
+public class LookupTests
 {
     private static readonly Guid CountryId = Guid.Parse("33333333-3333-3333-3333-333333333333");
 

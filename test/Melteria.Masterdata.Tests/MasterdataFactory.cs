@@ -6,6 +6,13 @@ using Microsoft.Extensions.DependencyInjection;
 
 namespace Melteria.Masterdata.Tests;
 
+/// <summary>All tests share one host: queued jobs go to the one job storage that the process has.</summary>
+[CollectionDefinition(Name)]
+public class MasterdataCollection : ICollectionFixture<MasterdataFactory>
+{
+    public const string Name = "Masterdata host";
+}
+
 /// <summary>The real host on its own temporary SQLite file.</summary>
 public class MasterdataFactory : WebApplicationFactory<Program>
 {
@@ -34,6 +41,25 @@ public class MasterdataFactory : WebApplicationFactory<Program>
         fields["__RequestVerificationToken"] = Regex.Match(page, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;
         var target = handler == null ? url : url + (url.Contains('?') ? "&" : "?") + "handler=" + handler;
         return await client.PostAsync(target, new FormUrlEncodedContent(fields));
+    }
+
+    /// <summary>Posts a file as the multipart form of the page, with the page's antiforgery token.</summary>
+    public static async Task<HttpResponseMessage> PostFileAsync(HttpClient client, string url, Stream file, string fileName, Dictionary<string, string> fields)
+    {
+        var page = await client.GetStringAsync(url);
+        var form = new MultipartFormDataContent
+        {
+            { new StringContent(Regex.Match(page, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value), "__RequestVerificationToken" }
+        };
+        foreach (var (name, value) in fields)
+        {
+            form.Add(new StringContent(value), name);
+        }
+        if (file != null)
+        {
+            form.Add(new StreamContent(file), "FormFile", fileName);
+        }
+        return await client.PostAsync(url, form);
     }
 
     /// <summary>Runs work with a service of the host in a scope of its own.</summary>

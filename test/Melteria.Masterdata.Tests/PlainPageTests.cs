@@ -1,6 +1,7 @@
 namespace Melteria.Masterdata.Tests;
 
-public class PlainPageTests : IClassFixture<MasterdataFactory>
+[Collection(MasterdataCollection.Name)]
+public class PlainPageTests
 {
     private readonly MasterdataFactory factory;
 

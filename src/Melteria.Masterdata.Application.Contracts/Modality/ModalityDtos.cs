@@ -1,3 +1,4 @@
+using Melteria.Masterdata.Modality;
 using Melteria.Masterdata.PagedResultToSelectTwo;
 using Microsoft.AspNetCore.Mvc;
 using Volo.Abp.Application.Dtos;
@@ -16,6 +17,17 @@ namespace Melteria.Masterdata.Modality
         public string Name { get; set; }
         public bool IsScheduleActive { get; set; }
     }
+
+    /// <summary>A weekly slot of a modality: the day (0 is Sunday, 6 is Saturday), its hours and how
+    /// many it takes a day.</summary>
+    public abstract class ModalityScheduleDto : EntityDto<Guid>
+    {
+        public Guid ModalityId { get; set; }
+        public byte Day { get; set; }
+        public TimeSpan Start { get; set; }
+        public TimeSpan End { get; set; }
+        public int MaxCapacityPerDay { get; set; }
+    }
 }
 
 namespace Melteria.Masterdata.PagedResultToSelectTwo
@@ -33,38 +45,46 @@ namespace Melteria.Masterdata.ModalityPerformerSchedule
     public interface IModalityPerformerScheduleAppService : IApplicationService
     {
         Task<ActionResult<ModalityPerformerScheduleDto>> GetAsync(Guid id);
+        Task<PagedResultDto<ModalityPerformerScheduleDto>> GetListAsync(ModalityScheduleGetListDto input);
+        Task<ModalityPerformerScheduleDto> CreateAsync(ModalityPerformerScheduleDto input);
+        Task<ModalityPerformerScheduleDto> UpdateAsync(Guid id, ModalityPerformerScheduleDto input);
+        Task DeleteAsync(Guid id);
+        Task<IRemoteStreamContent> GetExportAsync(ModalityScheduleGetListDto input);
         Task<ActionResult<List<SelectTwoDto>>> GetPerformerSelectTwoListAsync();
         Task UploadAsync(Guid modalityId, IRemoteStreamContent file);
     }
 
-    public class ModalityPerformerScheduleDto : EntityDto<Guid>
+    public class ModalityScheduleGetListDto : PagedAndSortedResultRequestDto
     {
         public Guid ModalityId { get; set; }
+    }
+
+    public class ModalityPerformerScheduleDto : ModalityScheduleDto
+    {
         public Guid PerformingPhysicianId { get; set; }
-        /// <summary>0 is Sunday, 6 is Saturday.</summary>
-        public byte Day { get; set; }
-        public TimeSpan Start { get; set; }
-        public TimeSpan End { get; set; }
-        public int MaxCapacityPerDay { get; set; }
+        public string PerformerName { get; set; }
     }
 }
 
 namespace Melteria.Masterdata.ModalityProcedureSchedule
 {
+    using Melteria.Masterdata.ModalityPerformerSchedule;
+
     public interface IModalityProcedureScheduleAppService : IApplicationService
     {
         Task<ActionResult<ModalityProcedureScheduleDto>> GetAsync(Guid id);
+        Task<PagedResultDto<ModalityProcedureScheduleDto>> GetListAsync(ModalityScheduleGetListDto input);
+        Task<ModalityProcedureScheduleDto> CreateAsync(ModalityProcedureScheduleDto input);
+        Task<ModalityProcedureScheduleDto> UpdateAsync(Guid id, ModalityProcedureScheduleDto input);
+        Task DeleteAsync(Guid id);
+        Task<IRemoteStreamContent> GetExportAsync(ModalityScheduleGetListDto input);
         Task UploadAsync(Guid modalityId, IRemoteStreamContent file);
     }
 
-    public class ModalityProcedureScheduleDto : EntityDto<Guid>
+    public class ModalityProcedureScheduleDto : ModalityScheduleDto
     {
-        public Guid ModalityId { get; set; }
         public Guid ServiceId { get; set; }
-        public byte Day { get; set; }
-        public TimeSpan Start { get; set; }
-        public TimeSpan End { get; set; }
-        public int MaxCapacityPerDay { get; set; }
+        public string ServiceName { get; set; }
     }
 }
 
@@ -94,5 +114,10 @@ namespace Melteria.Masterdata.Service
     public interface IServiceServiceAppService : IApplicationService
     {
         Task UploadAsync(IRemoteStreamContent file);
+    }
+
+    public class ServiceDto : EntityDto<Guid>
+    {
+        public string Name { get; set; }
     }
 }

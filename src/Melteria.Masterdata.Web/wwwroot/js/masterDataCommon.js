@@ -11,7 +11,7 @@ var masterData = (function () {
             if (!response.ok) {
                 throw new Error(response.status + ' ' + response.statusText);
             }
-            return response.status === 204 ? null : response.json();
+            return response.text().then(function (text) { return text ? JSON.parse(text) : null; });
         });
     }
 
@@ -101,5 +101,25 @@ var masterData = (function () {
         });
     }
 
-    return { api: api, query: query, fillTable: fillTable, button: button, openDialog: openDialog, closeDialog: closeDialog };
+    // Shows the name of the file chosen in #FormFile in #fileName, whenever the form is in the page.
+    function showFileName() {
+        document.addEventListener('change', function (event) {
+            if (event.target.id === 'FormFile') {
+                document.getElementById('fileName').textContent = event.target.files.length ? event.target.files[0].name : '';
+            }
+        });
+    }
+
+    // Saves a dialog's record through the API (create when #Id is empty, else update), closes the
+    // dialog and tells the page with a 'masterData.saved' event.
+    function saveDialog(form, url, record) {
+        var id = form.querySelector('#Id').value;
+        var isNew = !id || id === defaultGuid;
+        return api(isNew ? url : url + '/' + id, isNew ? 'POST' : 'PUT', record).then(function () {
+            closeDialog(form.closest('.md-dialog'));
+            document.dispatchEvent(new Event('masterData.saved'));
+        }).catch(function (error) { alert(error.message); });
+    }
+
+    return { showFileName: showFileName, saveDialog: saveDialog, api: api, query: query, fillTable: fillTable, button: button, openDialog: openDialog, closeDialog: closeDialog };
 })();

@@ -49,7 +49,7 @@ public partial class IndexModel(
                 type = NotificationType.NoFile.ToString(),
                 text = this.localizer["RequiredField", this.localizer["Modality:File"]].Value
             }));
-            TempData["Notification"] = jsonHtmlContent;
+            TempData["Notification"] = jsonHtmlContent.ToString();
 
             return RedirectToPage("Index", new
             {
@@ -64,7 +64,7 @@ public partial class IndexModel(
                 type = NotificationType.WrongFileType.ToString(),
                 text = "OnlyExcelFile"
             }));
-            TempData["Notification"] = jsonHtmlContent;
+            TempData["Notification"] = jsonHtmlContent.ToString();
 
             return RedirectToPage("Index", new
             {
