@@ -23,6 +23,8 @@ public class MasterdataDbContext(DbContextOptions<MasterdataDbContext> options) 
     public DbSet<Modalities.ModalityService> ModalityServices => Set<Modalities.ModalityService>();
     public DbSet<Modalities.ModalityPerformerSchedule> ModalityPerformerSchedules => Set<Modalities.ModalityPerformerSchedule>();
     public DbSet<Modalities.ModalityProcedureSchedule> ModalityProcedureSchedules => Set<Modalities.ModalityProcedureSchedule>();
+    public DbSet<CoveragePlans.CoveragePlan> CoveragePlans => Set<CoveragePlans.CoveragePlan>();
+    public DbSet<CoveragePlans.CoveragePlanDocument> CoveragePlanDocuments => Set<CoveragePlans.CoveragePlanDocument>();
 
     /// <summary>Times are kept as ticks so SQLite can sort and compare them.</summary>
     protected override void ConfigureConventions(ModelConfigurationBuilder configurationBuilder) =>

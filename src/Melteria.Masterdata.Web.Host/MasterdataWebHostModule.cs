@@ -1,3 +1,4 @@
+using AbpExt.FileManagement.Files;
 using Hangfire;
 using Melteria.Masterdata.Web;
 using Melteria.Shared.Domain.Shared.IoSettings;
@@ -8,7 +9,8 @@ namespace Melteria.Masterdata.Web.Host;
 
 [DependsOn(
     typeof(MasterdataWebModule),
-    typeof(MasterdataApplicationModule)
+    typeof(MasterdataApplicationModule),
+    typeof(FileManagementModule)
 )]
 public class MasterdataWebHostModule : AbpModule
 {

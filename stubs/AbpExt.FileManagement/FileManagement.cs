@@ -1,7 +1,11 @@
-// Stand-in for AbpExt.FileManagement (not served): the file service contract and DTOs the module
-// calls. Its implementation comes with the coverage plan upload.
+// Stand-in for AbpExt.FileManagement (not served): the file service and the DTOs the module calls.
+// Files are stored under new names in the folder that configuration names (FileManagement:Folder),
+// each recorded beside it as <name>.json.
+using System.Text.Json;
+using Microsoft.Extensions.Configuration;
 using Volo.Abp.Application.Services;
 using Volo.Abp.Content;
+using Volo.Abp.Modularity;
 
 namespace AbpExt.FileManagement.Files
 {
@@ -10,6 +14,33 @@ namespace AbpExt.FileManagement.Files
         Task<FilesDto> UploadAsync(IRemoteStreamContent file);
 
         Task<FilesDto> CreateAsync(CreateUpdateFilesDto input);
+    }
+
+    public class FilesAppService(IConfiguration configuration) : ApplicationService, IFilesAppService
+    {
+        private string Folder => Directory.CreateDirectory(configuration["FileManagement:Folder"] ?? "files").FullName;
+
+        public async Task<FilesDto> UploadAsync(IRemoteStreamContent file)
+        {
+            var fileName = Guid.NewGuid().ToString("N") + Path.GetExtension(file.FileName);
+            await using (var target = File.Create(Path.Combine(Folder, fileName)))
+            await using (var source = file.GetStream())
+            {
+                await source.CopyToAsync(target);
+            }
+            return new FilesDto { FileName = fileName, OriginalName = file.FileName, ContentType = file.ContentType };
+        }
+
+        public async Task<FilesDto> CreateAsync(CreateUpdateFilesDto input)
+        {
+            var record = new FilesDto { Id = Guid.NewGuid(), FileName = input.FilePath, OriginalName = input.OriginalName, ContentType = input.ContentType };
+            await File.WriteAllTextAsync(Path.Combine(Folder, Path.GetFileName(input.FilePath) + ".json"), JsonSerializer.Serialize(new { record, input.Code, input.Description }));
+            return record;
+        }
+    }
+
+    public class FileManagementModule : AbpModule
+    {
     }
 
     public class FilesDto

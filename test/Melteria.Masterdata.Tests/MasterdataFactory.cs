@@ -18,10 +18,13 @@ public class MasterdataFactory : WebApplicationFactory<Program>
 {
     private readonly string databasePath = Path.Combine(Path.GetTempPath(), $"masterdata-{Guid.NewGuid():N}.db");
 
+    public string FilesFolder { get; } = Path.Combine(Path.GetTempPath(), $"masterdata-files-{Guid.NewGuid():N}");
+
     protected override void ConfigureWebHost(IWebHostBuilder builder)
     {
         builder.UseSetting("ConnectionStrings:Default", $"Data Source={databasePath};Pooling=false");
         builder.UseSetting("Abp:Telemetry:IsEnabled", "false");
+        builder.UseSetting("FileManagement:Folder", FilesFolder);
     }
 
     public HttpClient CreateAnonymousClient() => CreateClient(new WebApplicationFactoryClientOptions { AllowAutoRedirect = false });
@@ -73,5 +76,9 @@ public class MasterdataFactory : WebApplicationFactory<Program>
     {
         base.Dispose(disposing);
         File.Delete(databasePath);
+        if (Directory.Exists(FilesFolder))
+        {
+            Directory.Delete(FilesFolder, true);
+        }
     }
 }

@@ -199,6 +199,7 @@ namespace Melteria.Masterdata.CoveragePlans.Dto
 {
     public class CoveragePlansFormData
     {
+        public Guid CoveragePlanId { get; set; }
         public ContextFormData Context { get; set; } = new();
         public ProviderType ProviderId { get; set; }
         public ContactInformation ContactInfo { get; set; } = new();
@@ -213,6 +214,7 @@ namespace Melteria.Masterdata.CoveragePlans.Dto
 
         public CoveragePrimaryInformationDto ConvertToDto(TimeZoneInfo timeZone) => new()
         {
+            CoveragePlanId = CoveragePlanId,
             ContactName = ContactInfo.Name,
             ContactJobTitle = ContactInfo.JobTitle,
             ContactEmail = ContactInfo.Email,

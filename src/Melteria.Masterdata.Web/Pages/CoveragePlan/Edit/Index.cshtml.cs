@@ -101,9 +101,9 @@ namespace Melteria.Masterdata.Web.Pages.CoveragePlan.Edit
                 EligibilityRulesDluc = eligibilityRules.Item2
             };
         }
-        public async Task<IActionResult> OnPostPreview(CoveragePlansFormData formModel)
+        public async Task<IActionResult> OnPostPreview([Bind(Prefix = "teState")] CoveragePlansFormData formModel)
         {
-            TempData["form"] = formModel;
+            TempData["form"] = Newtonsoft.Json.JsonConvert.SerializeObject(formModel);
             return RedirectToPage("Preview", new
             {
                 status = MelteriaConstants.CoveragePlan.GoPreview,
@@ -113,7 +113,7 @@ namespace Melteria.Masterdata.Web.Pages.CoveragePlan.Edit
                 returnUrlHash = ReturnUrlHash
             });
         }
-        public async Task<IActionResult> OnPostAccept(CoveragePlansFormData formModel)
+        public async Task<IActionResult> OnPostAccept([Bind(Prefix = "teState")] CoveragePlansFormData formModel)
         {
 
             await AcceptFormData(formModel);

@@ -1,4 +1,8 @@
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.RazorPages;
+using Volo.Abp.Content;
 using Melteria.Masterdata.Localization;
 
 namespace Melteria.Masterdata.Web.Pages.CoveragePlan.Upload;
@@ -16,5 +20,12 @@ public class IndexModel : MasterdataPageModel
     {
 
     }
+
+    [BindProperty]
+    public IFormFile FormFile { get; set; }
+
+    /// <summary>Stores the posted sheet and answers with its stored record.</summary>
+    public async Task<IActionResult> OnPostAsync() =>
+        new JsonResult(await UploadFileAsync(new RemoteStreamContent(FormFile.OpenReadStream(), FormFile.FileName, FormFile.ContentType)));
 
 }

@@ -1,0 +1,117 @@
+using System.Net;
+using Melteria.Masterdata.Providers;
+using Newtonsoft.Json.Linq;
+
+namespace Melteria.Masterdata.Tests;
+
+[Collection(MasterdataCollection.Name)]
+public class CoveragePlanTests
+{
+    private readonly MasterdataFactory factory;
+
+    public CoveragePlanTests(MasterdataFactory factory) => this.factory = factory;
+
+    [Fact]
+    public async Task Edit_page_renders_a_stored_plan()
+    {
+        var client = await factory.SignInAsync("admin");
+        var plan = await StorePlanAsync("{\"Text\":{\"Text\":\"Staff only\"},\"Additional\":{\"Text\":\"Ages 18+\"}}");
+
+        var html = await client.GetStringAsync($"/CoveragePlan/Edit?id={plan.Id}");
+
+        Assert.Contains("name=\"teState.ContactInfo.Name\" type=\"text\" value=\"Mona Adel\"", html);
+        Assert.Contains("<option selected=\"selected\" value=\"1\">Clinic</option>", html);
+        Assert.Contains(">Staff only</textarea>", html);
+        Assert.Contains($"formaction=\"/CoveragePlan/Edit?id={plan.Id}&amp;handler=Accept\"", html);
+    }
+
+    [Fact]
+    public async Task Preview_keeps_the_posted_form_and_shows_it_with_accept()
+    {
+        var client = await factory.SignInAsync("admin");
+        var plan = await StorePlanAsync(null);
+
+        var posted = await MasterdataFactory.PostFormAsync(client, $"/CoveragePlan/Edit?id={plan.Id}",
+            new() { ["teState.CoveragePlanId"] = plan.Id.ToString(), ["teState.ContactInfo.Name"] = "Layla Hassan" }, "Preview");
+        var preview = await client.GetStringAsync(posted.Headers.Location!.OriginalString);
+
+        Assert.Equal(HttpStatusCode.Redirect, posted.StatusCode);
+        Assert.StartsWith("/CoveragePlan/Edit/Preview?status=GoPreview", posted.Headers.Location.OriginalString);
+        Assert.Contains("<dd>Layla Hassan</dd>", preview);
+        Assert.Contains("<input type=\"hidden\" name=\"teState.ContactInfo.Name\" value=\"Layla Hassan\" />", preview);
+        Assert.Contains($"action=\"/CoveragePlan/Edit?id={plan.Id}&amp;handler=Accept\"", preview);
+    }
+
+    [Fact]
+    public async Task Accept_stores_every_part_and_the_read_page_shows_them()
+    {
+        var client = await factory.SignInAsync("admin");
+        var plan = await StorePlanAsync(null);
+
+        var accepted = await AcceptAsync(client, plan.Id, new()
+        {
+            ["teState.ContactInfo.Name"] = "Layla Hassan",
+            ["teState.ConcessionPage.When"] = "On admission",
+            ["teState.ConcessionPage.SelectedProviders[0].Code"] = "NC1",
+            ["teState.ConcessionPage.SelectedProviders[0].Name"] = "North Clinic",
+            ["teState.EligibilityRules.Text.Text"] = "Employees only",
+            ["teState.EligibilityRulesDluc"] = "2026-12-01T00:00:00Z",
+            ["teState.CoveragePlanDocuments[0].DocumentName"] = "benefits.pdf",
+            ["teState.CoveragePlanDocuments[0].NumberOfFiles"] = "1",
+        });
+        var read = await client.GetStringAsync(accepted.Headers.Location!.OriginalString);
+
+        Assert.Equal($"/CoveragePlan/Read/Preview?id={plan.Id}", accepted.Headers.Location.OriginalString);
+        Assert.Contains("<dd>Layla Hassan</dd>", read);
+        Assert.Contains("<dd>On admission </dd>", read);
+        Assert.Contains("<li>NC1 North Clinic</li>", read);
+        Assert.Contains("<p>Employees only</p>", read);
+        Assert.Contains("<li>benefits.pdf (1)</li>", read);
+    }
+
+    [Fact]
+    public async Task Accept_without_eligibility_rules_leaves_them_as_they_were()
+    {
+        var client = await factory.SignInAsync("admin");
+        var plan = await StorePlanAsync("{\"Text\":{\"Text\":\"Staff only\"}}");
+
+        await AcceptAsync(client, plan.Id, new() { ["teState.ContactInfo.Name"] = "Layla Hassan" });
+        var read = await client.GetStringAsync($"/CoveragePlan/Read/Preview?id={plan.Id}");
+
+        Assert.Contains("<dd>Layla Hassan</dd>", read);
+        Assert.Contains("<p>Staff only</p>", read);
+    }
+
+    [Fact]
+    public async Task Upload_stores_the_sheet_and_its_record()
+    {
+        var client = await factory.SignInAsync("admin");
+
+        var response = await MasterdataFactory.PostFileAsync(client, "/CoveragePlan/Upload", new MemoryStream([7, 7, 7]), "lock.xlsx", []);
+        var stored = JObject.Parse(await response.Content.ReadAsStringAsync());
+        var fileName = (string)stored["fileName"]!;
+
+        Assert.Equal("lock.xlsx", (string)stored["originalName"]);
+        Assert.Equal([7, 7, 7], await File.ReadAllBytesAsync(Path.Combine(factory.FilesFolder, fileName)));
+        Assert.Contains("\"OriginalName\":\"lock.xlsx\"", await File.ReadAllTextAsync(Path.Combine(factory.FilesFolder, fileName + ".json")));
+    }
+
+    private Task<HttpResponseMessage> AcceptAsync(HttpClient client, Guid planId, Dictionary<string, string> fields)
+    {
+        fields["teState.CoveragePlanId"] = planId.ToString();
+        return MasterdataFactory.PostFormAsync(client, $"/CoveragePlan/Edit?id={planId}", fields, "Accept");
+    }
+
+    private Task<CoveragePlans.CoveragePlan> StorePlanAsync(string eligibilityRules) =>
+        factory.WithServiceAsync<MasterdataDbContext, CoveragePlans.CoveragePlan>(async db =>
+        {
+            var plan = new CoveragePlans.CoveragePlan
+            {
+                ProviderType = ProviderType.Clinic, ProductName = "Gold Care", ProdYear = 2026,
+                ContactName = "Mona Adel", EligibilityRules = eligibilityRules, EligibilityRulesDluc = new DateTime(2026, 1, 1)
+            };
+            db.Add(plan);
+            await db.SaveChangesAsync();
+            return plan;
+        });
+}
