@@ -28,6 +28,25 @@ public class MasterdataApplicationAutoMapperProfile : Profile
         MapLookup<Modalities.ModalityService, ModalityService.ModalityServiceDto>();
         MapLookup<Modalities.ModalityPerformerSchedule, ModalityPerformerSchedule.ModalityPerformerScheduleDto>();
         MapLookup<Modalities.ModalityProcedureSchedule, ModalityProcedureSchedule.ModalityProcedureScheduleDto>();
+        CreateMap<Providers.Provider, Provider.ProviderDto>();
+        CreateMap<Provider.ProviderDto, Providers.Provider>(MemberList.None)
+            .ForMember(provider => provider.Id, options => options.Ignore())
+            .ForMember(provider => provider.Branches, options => options.Ignore())
+            .ForMember(provider => provider.Documents, options => options.Ignore())
+            .ForMember(provider => provider.Notes, options => options.Ignore());
+        CreateMap<Providers.ProviderBranch, Provider.ProviderBranchDto>()
+            .ForMember(branch => branch.City, options => options.MapFrom(branch => new Provider.LookupDto { Id = branch.CityId ?? Guid.Empty, Name = branch.CityName }));
+        CreateMap<Provider.ProviderBranchDto, Providers.ProviderBranch>(MemberList.None)
+            .ForMember(branch => branch.Id, options => options.Ignore())
+            .ForMember(branch => branch.CityId, options => options.MapFrom(branch => branch.City.Id))
+            .ForMember(branch => branch.CityName, options => options.MapFrom(branch => branch.City.Name));
+        CreateMap<Providers.ProviderDocument, Provider.ProviderDocumentDto>();
+        CreateMap<Providers.ProviderNote, Provider.ProviderNoteDto>()
+            .ForMember(note => note.DateString, options => options.MapFrom(note => note.Date.ToString("yyyy-MM-dd")));
+        CreateMap<Providers.ProviderExtraInput, Provider.ProviderExtraInputDto>();
+        CreateMap<Providers.DDLOption, Provider.DDLOptionDto>();
+        CreateMap<Providers.ProviderLookup, Provider.ProviderLookupDto>();
+        MapLookup<Providers.AdditionalInfoType, AdditionalInfoType.AdditionalInfoTypeDto>();
     }
 
     /// <summary>A lookup's DTO is also its input; the input's Id never overwrites the entity's.</summary>

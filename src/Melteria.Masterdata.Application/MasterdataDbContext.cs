@@ -25,6 +25,15 @@ public class MasterdataDbContext(DbContextOptions<MasterdataDbContext> options) 
     public DbSet<Modalities.ModalityProcedureSchedule> ModalityProcedureSchedules => Set<Modalities.ModalityProcedureSchedule>();
     public DbSet<CoveragePlans.CoveragePlan> CoveragePlans => Set<CoveragePlans.CoveragePlan>();
     public DbSet<CoveragePlans.CoveragePlanDocument> CoveragePlanDocuments => Set<CoveragePlans.CoveragePlanDocument>();
+    public DbSet<Providers.Provider> Providers => Set<Providers.Provider>();
+    public DbSet<Providers.ProviderBranch> ProviderBranches => Set<Providers.ProviderBranch>();
+    public DbSet<Providers.ProviderDocument> ProviderDocuments => Set<Providers.ProviderDocument>();
+    public DbSet<Providers.ProviderNote> ProviderNotes => Set<Providers.ProviderNote>();
+    public DbSet<Providers.ProviderExtraInput> ProviderExtraInputs => Set<Providers.ProviderExtraInput>();
+    public DbSet<Providers.DDLOption> DDLOptions => Set<Providers.DDLOption>();
+    public DbSet<Providers.ProviderLookup> ProviderLookups => Set<Providers.ProviderLookup>();
+    public DbSet<Providers.ProviderFile> ProviderFiles => Set<Providers.ProviderFile>();
+    public DbSet<Providers.AdditionalInfoType> AdditionalInfoTypes => Set<Providers.AdditionalInfoType>();
 
     /// <summary>Times are kept as ticks so SQLite can sort and compare them.</summary>
     protected override void ConfigureConventions(ModelConfigurationBuilder configurationBuilder) =>

@@ -20,6 +20,8 @@ public abstract class AbpPageModel : PageModel
     protected IStringLocalizer L =>
         LazyServiceProvider.LazyGetRequiredService<IStringLocalizerFactory>().Create(LocalizationResourceType);
 
+    protected Volo.Abp.ObjectMapping.IObjectMapper ObjectMapper => LazyServiceProvider.LazyGetRequiredService<Volo.Abp.ObjectMapping.IObjectMapper>();
+
     protected ICurrentTenant CurrentTenant => LazyServiceProvider.LazyGetRequiredService<ICurrentTenant>();
 
     protected ICurrentUser CurrentUser => LazyServiceProvider.LazyGetRequiredService<ICurrentUser>();

@@ -47,7 +47,7 @@ public class MasterdataFactory : WebApplicationFactory<Program>
     }
 
     /// <summary>Posts a file as the multipart form of the page, with the page's antiforgery token.</summary>
-    public static async Task<HttpResponseMessage> PostFileAsync(HttpClient client, string url, Stream file, string fileName, Dictionary<string, string> fields)
+    public static async Task<HttpResponseMessage> PostFileAsync(HttpClient client, string url, Stream file, string fileName, Dictionary<string, string> fields, string fileField = "FormFile")
     {
         var page = await client.GetStringAsync(url);
         var form = new MultipartFormDataContent
@@ -60,7 +60,7 @@ public class MasterdataFactory : WebApplicationFactory<Program>
         }
         if (file != null)
         {
-            form.Add(new StreamContent(file), "FormFile", fileName);
+            form.Add(new StreamContent(file), fileField, fileName);
         }
         return await client.PostAsync(url, form);
     }

@@ -2,6 +2,7 @@ using Microsoft.AspNetCore.Mvc;
 using Melteria.Masterdata.Enums;
 using Volo.Abp.Application.Dtos;
 using Volo.Abp.Application.Services;
+using Volo.Abp.Content;
 
 namespace Melteria.Masterdata.Enums
 {
@@ -13,6 +14,13 @@ namespace Melteria.Masterdata.Enums
         DropDown,
         CheckBox
     }
+
+    public enum ObligatorinessEnum
+    {
+        Optional,
+        Mandatory,
+        Hidden
+    }
 }
 
 namespace Melteria.Masterdata.Provider
@@ -20,6 +28,19 @@ namespace Melteria.Masterdata.Provider
     public interface IProviderAppService : IApplicationService
     {
         Task<ActionResult<List<ProviderExtraInputDto>>> GetExtraInputsByProviderIdAsync(Guid providerId);
+        Task<ProviderDto> GetAsync(Guid id);
+        Task<ProviderDto> UpdateAsync(Guid id, ProviderDto input);
+        Task<List<ProviderLookupDto>> GetLookupsAsync();
+        Task<string> UploadFileAsync(Guid providerId, IRemoteStreamContent file);
+        Task<IRemoteStreamContent> GetFileAsync(Guid providerId, string fileName);
+    }
+
+    /// <summary>An option of the provider page's drop-downs; Kind names the list (PaymentType,
+    /// ResponsibleSales, City, DocumentType).</summary>
+    public class ProviderLookupDto : EntityDto<Guid>
+    {
+        public string Kind { get; set; }
+        public string Name { get; set; }
     }
 
     public class ProviderExtraInputDto
@@ -48,7 +69,7 @@ namespace Melteria.Masterdata.Provider
         public string PhoneNumber { get; set; }
         public decimal? VisitMinimumPaidPercentage { get; set; }
         public int? MaximumServicesNumber { get; set; }
-        public int? PaymentType { get; set; }
+        public Guid? PaymentType { get; set; }
         public DateTime? ContractStartDate { get; set; }
         public DateTime? ContractExpireDate { get; set; }
         public string ResponsibleSales { get; set; }
@@ -114,5 +135,39 @@ namespace Melteria.Masterdata.Provider
     {
         public Guid Id { get; set; }
         public string Name { get; set; }
+    }
+}
+
+namespace Melteria.Masterdata.AdditionalInfoType
+{
+    public interface IAdditionalInfoTypeAppService : IApplicationService
+    {
+        Task<PagedResultDto<AdditionalInfoTypeDto>> GetListAsync(AdditionalInfoTypeGetListDto input);
+        Task<AdditionalInfoTypeDto> CreateAsync(AdditionalInfoTypeDto input);
+        Task<AdditionalInfoTypeDto> UpdateAsync(Guid id, AdditionalInfoTypeDto input);
+        Task DeleteAsync(Guid id);
+    }
+
+    public class AdditionalInfoTypeDto : EntityDto<Guid>
+    {
+        public string Name { get; set; }
+        public string ValidationRegex { get; set; }
+        public ObligatorinessEnum UserObligatoriness { get; set; }
+        public ObligatorinessEnum BranchObligatoriness { get; set; }
+        public ObligatorinessEnum PatientObligatoriness { get; set; }
+        public ObligatorinessEnum ProviderObligatoriness { get; set; }
+        public ObligatorinessEnum RegisterationObligatoriness { get; set; }
+    }
+
+    /// <summary>The list's filters; an empty one does not filter.</summary>
+    public class AdditionalInfoTypeGetListDto : PagedAndSortedResultRequestDto
+    {
+        public string Name { get; set; }
+        public string ValidationRegex { get; set; }
+        public ObligatorinessEnum? UserObligatoriness { get; set; }
+        public ObligatorinessEnum? BranchObligatoriness { get; set; }
+        public ObligatorinessEnum? PatientObligatoriness { get; set; }
+        public ObligatorinessEnum? ProviderObligatoriness { get; set; }
+        public ObligatorinessEnum? RegisterationObligatoriness { get; set; }
     }
 }

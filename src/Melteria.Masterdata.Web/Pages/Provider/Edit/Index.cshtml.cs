@@ -1,14 +1,18 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
 using Melteria.Masterdata.Provider;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
+using Newtonsoft.Json;
+using Volo.Abp.Content;
 
 namespace Melteria.Masterdata.Web.Pages.Provider.Edit;
 
 [Authorize("Masterdata.Provider")]
-public class IndexModel : MasterdataPageModel
+public class IndexModel(IProviderAppService providerAppService) : MasterdataPageModel
 {
     /// <summary>The view binds its fields as asp-for="Model.model.X".</summary>
     public IndexModel Model => this;
@@ -31,6 +35,48 @@ public class IndexModel : MasterdataPageModel
 
     [BindProperty]
     public IFormFile deductionFile { get; set; }
+
+    [BindProperty(SupportsGet = true)]
+    public Guid Id { get; set; }
+
+    public async Task OnGetAsync()
+    {
+        model = ObjectMapper.Map<ProviderDto, ProviderEditViewModel>(await providerAppService.GetAsync(Id));
+        var lookups = await providerAppService.GetLookupsAsync();
+        List<OptionViewModel> Options(string kind) =>
+            lookups.Where(lookup => lookup.Kind == kind).Select(lookup => new OptionViewModel { Id = lookup.Id.ToString(), NameAr = lookup.Name }).ToList();
+        model.PaymentTypes = Options("PaymentType");
+        model.CitiesList = Options("City");
+        model.DocumentTypes = Options("DocumentType");
+        model.ListOfResponsibleSales = Options("ResponsibleSales")
+            .Select(option => new ResponsibleSalesViewModel { ResponsibleSales = option.Id, NameAr = option.NameAr }).ToList();
+        model.DropDownDto = lookups.GroupBy(lookup => lookup.Kind).ToDictionary(group => group.Key, group => Options(group.Key));
+    }
+
+    /// <summary>Saves the provider from updateDto and documents, with the files that were posted.</summary>
+    public async Task<IActionResult> OnPostAsync()
+    {
+        var provider = JsonConvert.DeserializeObject<ProviderDto>(updateDto);
+        provider.Documents = JsonConvert.DeserializeObject<List<ProviderDocumentDto>>(documents ?? "[]");
+        provider.ContractFileName = File == null ? null : await StoreFileAsync(provider.Id, File);
+        provider.DeductionFileName = deductionFile == null ? null : await StoreFileAsync(provider.Id, deductionFile);
+        foreach (var document in DocumentsFiles ?? [])
+        {
+            var fileName = await StoreFileAsync(provider.Id, document);
+            provider.Documents.Add(new ProviderDocumentDto { Name = fileName, FileKey = fileName });
+        }
+        await providerAppService.UpdateAsync(provider.Id, provider);
+        return RedirectToPage(new { id = provider.Id });
+    }
+
+    public async Task<IActionResult> OnGetDownloadFileAsync(string fileName, Guid providerId)
+    {
+        var file = await providerAppService.GetFileAsync(providerId, fileName);
+        return base.File(file.GetStream(), string.IsNullOrEmpty(file.ContentType) ? "application/octet-stream" : file.ContentType, file.FileName);
+    }
+
+    private Task<string> StoreFileAsync(Guid providerId, IFormFile file) =>
+        providerAppService.UploadFileAsync(providerId, new RemoteStreamContent(file.OpenReadStream(), file.FileName, file.ContentType));
 }
 
 public class ProviderEditViewModel : ProviderDto
