@@ -9,7 +9,6 @@ using Melteria.Masterdata.Title;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
-using MiniExcelLibs;
 using Volo.Abp.Application.Dtos;
 using Volo.Abp.Content;
 using Volo.Abp.ObjectMapping;
@@ -137,14 +136,8 @@ public class StateAppService(MasterdataDbContext dbContext, IObjectMapper object
     public Task DeleteAsync(Guid id) => DeleteEntityAsync(id);
 
     /// <summary>The states the list shows, with no paging, as an xlsx file.</summary>
-    public async Task<IRemoteStreamContent> GetExportAsync(StateGetListDto input)
-    {
-        var rows = await Filter(input).OrderBy(state => state.Name).Select(state => new { state.Name }).ToListAsync();
-        var stream = new MemoryStream();
-        await MiniExcel.SaveAsAsync(stream, rows);
-        stream.Position = 0;
-        return new RemoteStreamContent(stream, "States.xlsx", "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet");
-    }
+    public async Task<IRemoteStreamContent> GetExportAsync(StateGetListDto input) => await Spreadsheet.WriteAsync(
+        await Filter(input).OrderBy(state => state.Name).Select(state => new { state.Name }).ToListAsync(), "States.xlsx");
 
     private IQueryable<State> Filter(StateGetListDto input) => DbContext.Set<State>()
         .Where(state => state.CountryId == input.CountryId)
