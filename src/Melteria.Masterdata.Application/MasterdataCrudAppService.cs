@@ -10,9 +10,9 @@ public abstract class Entity
 }
 
 /// <summary>
-/// Reads and writes one entity type of MasterdataDbContext, mapping it to and from its DTOs.
+/// Reads and deletes one entity type of MasterdataDbContext, mapping it to its DTO.
 /// </summary>
-public abstract class MasterdataCrudAppService<TEntity, TDto, TCreateUpdateDto>(MasterdataDbContext dbContext, IObjectMapper objectMapper)
+public abstract class MasterdataAppService<TEntity, TDto>(MasterdataDbContext dbContext, IObjectMapper objectMapper)
     : ApplicationService
     where TEntity : Entity
 {
@@ -29,24 +29,32 @@ public abstract class MasterdataCrudAppService<TEntity, TDto, TCreateUpdateDto>(
 
     protected async Task<TDto> GetDtoAsync(Guid id) => objectMapper.Map<TEntity, TDto>(await GetEntityAsync(id));
 
-    protected async Task<TDto> CreateEntityAsync(TCreateUpdateDto input)
-    {
-        var entity = objectMapper.Map<TCreateUpdateDto, TEntity>(input);
-        dbContext.Add(entity);
-        await dbContext.SaveChangesAsync();
-        return await GetDtoAsync(entity.Id);
-    }
-
-    protected async Task<TDto> UpdateEntityAsync(Guid id, TCreateUpdateDto input)
-    {
-        objectMapper.Map(input, await GetEntityAsync(id));
-        await dbContext.SaveChangesAsync();
-        return await GetDtoAsync(id);
-    }
-
     protected async Task DeleteEntityAsync(Guid id)
     {
         dbContext.Remove(await GetEntityAsync(id));
         await dbContext.SaveChangesAsync();
+    }
+}
+
+/// <summary>
+/// Also creates and updates the entities, from their input DTO.
+/// </summary>
+public abstract class MasterdataCrudAppService<TEntity, TDto, TCreateUpdateDto>(MasterdataDbContext dbContext, IObjectMapper objectMapper)
+    : MasterdataAppService<TEntity, TDto>(dbContext, objectMapper)
+    where TEntity : Entity
+{
+    public async Task<TDto> CreateAsync(TCreateUpdateDto input)
+    {
+        var entity = ObjectMapper.Map<TCreateUpdateDto, TEntity>(input);
+        DbContext.Add(entity);
+        await DbContext.SaveChangesAsync();
+        return await GetDtoAsync(entity.Id);
+    }
+
+    public async Task<TDto> UpdateAsync(Guid id, TCreateUpdateDto input)
+    {
+        ObjectMapper.Map(input, await GetEntityAsync(id));
+        await DbContext.SaveChangesAsync();
+        return await GetDtoAsync(id);
     }
 }

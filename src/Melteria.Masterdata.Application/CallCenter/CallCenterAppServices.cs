@@ -35,16 +35,12 @@ public class CallReasonAppService(MasterdataDbContext dbContext, IObjectMapper o
     : MasterdataCrudAppService<CallReason, CallReasonDto, CreateUpdateCallReasonDto>(dbContext, objectMapper), ICallReasonAppService
 {
     public Task<CallReasonDto> GetAsync(Guid id) => GetDtoAsync(id);
-    public Task<CallReasonDto> CreateAsync(CreateUpdateCallReasonDto input) => CreateEntityAsync(input);
-    public Task<CallReasonDto> UpdateAsync(Guid id, CreateUpdateCallReasonDto input) => UpdateEntityAsync(id, input);
 }
 
 public class CallTypeAppService(MasterdataDbContext dbContext, IObjectMapper objectMapper)
     : MasterdataCrudAppService<CallType, CallTypeDto, CreateUpdateCallTypeDto>(dbContext, objectMapper), ICallTypeAppService
 {
     public Task<CallTypeDto> GetAsync(Guid id) => GetDtoAsync(id);
-    public Task<CallTypeDto> CreateAsync(CreateUpdateCallTypeDto input) => CreateEntityAsync(input);
-    public Task<CallTypeDto> UpdateAsync(Guid id, CreateUpdateCallTypeDto input) => UpdateEntityAsync(id, input);
 }
 
 public class CallSubReasonAppService(MasterdataDbContext dbContext, IObjectMapper objectMapper)
@@ -53,8 +49,6 @@ public class CallSubReasonAppService(MasterdataDbContext dbContext, IObjectMappe
     protected override IQueryable<CallSubReason> WithDetails() => DbContext.Set<CallSubReason>().Include(e => e.CallReason);
 
     public Task<CallSubReasonDto> GetAsync(Guid id) => GetDtoAsync(id);
-    public Task<CallSubReasonDto> CreateAsync(CreateUpdateCallSubReasonDto input) => CreateEntityAsync(input);
-    public Task<CallSubReasonDto> UpdateAsync(Guid id, CreateUpdateCallSubReasonDto input) => UpdateEntityAsync(id, input);
 }
 
 public class CallSubTypeAppService(MasterdataDbContext dbContext, IObjectMapper objectMapper)
@@ -63,6 +57,4 @@ public class CallSubTypeAppService(MasterdataDbContext dbContext, IObjectMapper 
     protected override IQueryable<CallSubType> WithDetails() => DbContext.Set<CallSubType>().Include(e => e.CallType);
 
     public Task<CallSubTypeDto> GetAsync(Guid id) => GetDtoAsync(id);
-    public Task<CallSubTypeDto> CreateAsync(CreateUpdateCallSubTypeDto input) => CreateEntityAsync(input);
-    public Task<CallSubTypeDto> UpdateAsync(Guid id, CreateUpdateCallSubTypeDto input) => UpdateEntityAsync(id, input);
 }

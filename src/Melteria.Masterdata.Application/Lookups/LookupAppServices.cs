@@ -62,8 +62,6 @@ public class CancelReasonAppService(MasterdataDbContext dbContext, IObjectMapper
     : MasterdataCrudAppService<CancelReason, CancelReasonDto, CancelReasonDto>(dbContext, objectMapper), ICancelReasonAppService
 {
     public Task<CancelReasonDto> GetAsync(Guid id) => GetDtoAsync(id);
-    public Task<CancelReasonDto> CreateAsync(CancelReasonDto input) => CreateEntityAsync(input);
-    public Task<CancelReasonDto> UpdateAsync(Guid id, CancelReasonDto input) => UpdateEntityAsync(id, input);
 }
 
 [Authorize("Masterdata.DiscountReason")]
@@ -71,8 +69,6 @@ public class DiscountReasonAppService(MasterdataDbContext dbContext, IObjectMapp
     : MasterdataCrudAppService<DiscountReason, DiscountReasonDto, DiscountReasonDto>(dbContext, objectMapper), IDiscountReasonAppService
 {
     public Task<DiscountReasonDto> GetAsync(Guid id) => GetDtoAsync(id);
-    public Task<DiscountReasonDto> CreateAsync(DiscountReasonDto input) => CreateEntityAsync(input);
-    public Task<DiscountReasonDto> UpdateAsync(Guid id, DiscountReasonDto input) => UpdateEntityAsync(id, input);
 }
 
 [Authorize("Masterdata.RefundReason")]
@@ -80,8 +76,6 @@ public class RefundReasonAppService(MasterdataDbContext dbContext, IObjectMapper
     : MasterdataCrudAppService<RefundReason, RefundReasonDto, RefundReasonDto>(dbContext, objectMapper), IRefundReasonAppService
 {
     public Task<RefundReasonDto> GetAsync(Guid id) => GetDtoAsync(id);
-    public Task<RefundReasonDto> CreateAsync(RefundReasonDto input) => CreateEntityAsync(input);
-    public Task<RefundReasonDto> UpdateAsync(Guid id, RefundReasonDto input) => UpdateEntityAsync(id, input);
 }
 
 [Authorize("Masterdata.ServiceGroup")]
@@ -89,8 +83,6 @@ public class ServiceGroupAppService(MasterdataDbContext dbContext, IObjectMapper
     : MasterdataCrudAppService<ServiceGroup, ServiceGroupDto, ServiceGroupDto>(dbContext, objectMapper), IServiceGroupAppService
 {
     public async Task<ActionResult<ServiceGroupDto>> GetAsync(Guid id) => await GetDtoAsync(id);
-    public Task<ServiceGroupDto> CreateAsync(ServiceGroupDto input) => CreateEntityAsync(input);
-    public Task<ServiceGroupDto> UpdateAsync(Guid id, ServiceGroupDto input) => UpdateEntityAsync(id, input);
 }
 
 [Authorize("Masterdata.ServiceType")]
@@ -98,8 +90,6 @@ public class ServiceTypeAppService(MasterdataDbContext dbContext, IObjectMapper 
     : MasterdataCrudAppService<ServiceType, ServiceTypeDto, ServiceTypeDto>(dbContext, objectMapper), IServiceTypeAppService
 {
     public async Task<ActionResult<ServiceTypeDto>> GetAsync(Guid id) => await GetDtoAsync(id);
-    public Task<ServiceTypeDto> CreateAsync(ServiceTypeDto input) => CreateEntityAsync(input);
-    public Task<ServiceTypeDto> UpdateAsync(Guid id, ServiceTypeDto input) => UpdateEntityAsync(id, input);
 }
 
 [Authorize("Masterdata.Title")]
@@ -107,8 +97,6 @@ public class TitleAppService(MasterdataDbContext dbContext, IObjectMapper object
     : MasterdataCrudAppService<Title, TitleDto, TitleDto>(dbContext, objectMapper), ITitleAppService
 {
     public async Task<ActionResult<TitleDto>> GetAsync(Guid id) => await GetDtoAsync(id);
-    public Task<TitleDto> CreateAsync(TitleDto input) => CreateEntityAsync(input);
-    public Task<TitleDto> UpdateAsync(Guid id, TitleDto input) => UpdateEntityAsync(id, input);
 }
 
 [Authorize("Masterdata.State")]
@@ -128,10 +116,6 @@ public class StateAppService(MasterdataDbContext dbContext, IObjectMapper object
         };
     }
 
-    public Task<StateDto> CreateAsync(StateDto input) => CreateEntityAsync(input);
-
-    public Task<StateDto> UpdateAsync(Guid id, StateDto input) => UpdateEntityAsync(id, input);
-
     [Authorize("Masterdata.State.Delete")]
     public Task DeleteAsync(Guid id) => DeleteEntityAsync(id);
 
@@ -149,6 +133,4 @@ public class RegionAppService(MasterdataDbContext dbContext, IObjectMapper objec
     : MasterdataCrudAppService<Region, RegionDto, CreateUpdateRegionDto>(dbContext, objectMapper), IRegionAppService
 {
     public Task<RegionDto> GetAsync(Guid id) => GetDtoAsync(id);
-    public Task<RegionDto> CreateAsync(CreateUpdateRegionDto input) => CreateEntityAsync(input);
-    public Task<RegionDto> UpdateAsync(Guid id, CreateUpdateRegionDto input) => UpdateEntityAsync(id, input);
 }

@@ -63,7 +63,7 @@ public class ModalityProcedureSchedule : ModalitySchedule
 
 [Authorize]
 public class ModalityAppService(MasterdataDbContext dbContext, IObjectMapper objectMapper)
-    : MasterdataCrudAppService<Modality, ModalityDto, ModalityDto>(dbContext, objectMapper), IModalityAppService
+    : MasterdataAppService<Modality, ModalityDto>(dbContext, objectMapper), IModalityAppService
 {
     public async Task<ActionResult<ModalityDto>> GetAsync(Guid id) => await GetDtoAsync(id);
 }
@@ -85,10 +85,6 @@ public abstract class ModalityScheduleAppService<TEntity, TDto>(MasterdataDbCont
             Items = ObjectMapper.Map<List<TEntity>, List<TDto>>(await schedules.Skip(input.SkipCount).Take(input.MaxResultCount).ToListAsync())
         };
     }
-
-    public Task<TDto> CreateAsync(TDto input) => CreateEntityAsync(input);
-
-    public Task<TDto> UpdateAsync(Guid id, TDto input) => UpdateEntityAsync(id, input);
 
     public Task DeleteAsync(Guid id) => DeleteEntityAsync(id);
 

@@ -122,7 +122,7 @@ public class ProviderFile : Entity
 
 [Authorize("Masterdata.Provider")]
 public class ProviderAppService(MasterdataDbContext dbContext, IObjectMapper objectMapper)
-    : MasterdataCrudAppService<Provider, ProviderDto, ProviderDto>(dbContext, objectMapper), IProviderAppService
+    : MasterdataAppService<Provider, ProviderDto>(dbContext, objectMapper), IProviderAppService
 {
     protected override IQueryable<Provider> WithDetails() => DbContext.Set<Provider>()
         .Include(provider => provider.Branches.OrderBy(branch => branch.NameAr))
@@ -228,10 +228,6 @@ public class AdditionalInfoTypeAppService(MasterdataDbContext dbContext, IObject
             Items = ObjectMapper.Map<List<AdditionalInfoType>, List<AdditionalInfoTypeDto>>(await types.Skip(input.SkipCount).Take(input.MaxResultCount).ToListAsync())
         };
     }
-
-    public Task<AdditionalInfoTypeDto> CreateAsync(AdditionalInfoTypeDto input) => CreateEntityAsync(input);
-
-    public Task<AdditionalInfoTypeDto> UpdateAsync(Guid id, AdditionalInfoTypeDto input) => UpdateEntityAsync(id, input);
 
     [Authorize(MasterdataPermissions.AdditionalInfoType.Update)]
     public Task DeleteAsync(Guid id) => DeleteEntityAsync(id);
