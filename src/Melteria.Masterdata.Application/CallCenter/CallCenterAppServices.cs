@@ -1,3 +1,4 @@
+using Microsoft.AspNetCore.Authorization;
 using Microsoft.EntityFrameworkCore;
 using Volo.Abp.ObjectMapping;
 
@@ -31,18 +32,21 @@ public class CallSubType : Entity
     public string Comment { get; set; }
 }
 
+[Authorize("Masterdata.CallReason")]
 public class CallReasonAppService(MasterdataDbContext dbContext, IObjectMapper objectMapper)
     : MasterdataCrudAppService<CallReason, CallReasonDto, CreateUpdateCallReasonDto>(dbContext, objectMapper), ICallReasonAppService
 {
     public Task<CallReasonDto> GetAsync(Guid id) => GetDtoAsync(id);
 }
 
+[Authorize("Masterdata.CallType")]
 public class CallTypeAppService(MasterdataDbContext dbContext, IObjectMapper objectMapper)
     : MasterdataCrudAppService<CallType, CallTypeDto, CreateUpdateCallTypeDto>(dbContext, objectMapper), ICallTypeAppService
 {
     public Task<CallTypeDto> GetAsync(Guid id) => GetDtoAsync(id);
 }
 
+[Authorize("Masterdata.CallSubReason")]
 public class CallSubReasonAppService(MasterdataDbContext dbContext, IObjectMapper objectMapper)
     : MasterdataCrudAppService<CallSubReason, CallSubReasonDto, CreateUpdateCallSubReasonDto>(dbContext, objectMapper), ICallSubReasonAppService
 {
@@ -51,6 +55,7 @@ public class CallSubReasonAppService(MasterdataDbContext dbContext, IObjectMappe
     public Task<CallSubReasonDto> GetAsync(Guid id) => GetDtoAsync(id);
 }
 
+[Authorize("Masterdata.CallSubType")]
 public class CallSubTypeAppService(MasterdataDbContext dbContext, IObjectMapper objectMapper)
     : MasterdataCrudAppService<CallSubType, CallSubTypeDto, CreateUpdateCallSubTypeDto>(dbContext, objectMapper), ICallSubTypeAppService
 {
