@@ -1,4 +1,5 @@
 using System.Net;
+using System.Text.RegularExpressions;
 using Melteria.Masterdata.Providers;
 using Newtonsoft.Json.Linq;
 
@@ -70,6 +71,26 @@ public class CoveragePlanTests
     }
 
     [Fact]
+    public async Task Accept_of_the_rendered_form_keeps_the_health_up_ranks_as_shown_or_changed()
+    {
+        var client = await factory.SignInAsync("admin");
+        var plan = await StorePlanAsync(null, "[{\"Name\":\"Bronze\",\"Rank\":1},{\"Name\":\"Silver\",\"Rank\":2}]");
+        var fields = Regex.Matches(await client.GetStringAsync($"/CoveragePlan/Edit?id={plan.Id}"), "<input[^>]*name=\"([^\"]+)\"[^>]*value=\"([^\"]*)\"")
+            .DistinctBy(match => match.Groups[1].Value).ToDictionary(match => match.Groups[1].Value, match => match.Groups[2].Value);
+
+        await MasterdataFactory.PostFormAsync(client, $"/CoveragePlan/Edit?id={plan.Id}", fields, "Accept");
+        var kept = await client.GetStringAsync($"/CoveragePlan/Read/Preview?id={plan.Id}");
+        fields["teState.CompanyHealthUpRules.Ranks[1].Name"] = "Gold";
+        await MasterdataFactory.PostFormAsync(client, $"/CoveragePlan/Edit?id={plan.Id}", fields, "Accept");
+        var changed = await client.GetStringAsync($"/CoveragePlan/Read/Preview?id={plan.Id}");
+
+        Assert.Contains("<li>1 Bronze</li>", kept);
+        Assert.Contains("<li>2 Silver</li>", kept);
+        Assert.Contains("<li>1 Bronze</li>", changed);
+        Assert.Contains("<li>2 Gold</li>", changed);
+    }
+
+    [Fact]
     public async Task Accept_without_eligibility_rules_leaves_them_as_they_were()
     {
         var client = await factory.SignInAsync("admin");
@@ -102,13 +123,14 @@ public class CoveragePlanTests
         return MasterdataFactory.PostFormAsync(client, $"/CoveragePlan/Edit?id={planId}", fields, "Accept");
     }
 
-    private Task<CoveragePlans.CoveragePlan> StorePlanAsync(string eligibilityRules) =>
+    private Task<CoveragePlans.CoveragePlan> StorePlanAsync(string eligibilityRules, string healthUpRanks = null) =>
         factory.WithServiceAsync<MasterdataDbContext, CoveragePlans.CoveragePlan>(async db =>
         {
             var plan = new CoveragePlans.CoveragePlan
             {
                 ProviderType = ProviderType.Clinic, ProductName = "Gold Care", ProdYear = 2026,
-                ContactName = "Mona Adel", EligibilityRules = eligibilityRules, EligibilityRulesDluc = new DateTime(2026, 1, 1)
+                ContactName = "Mona Adel", EligibilityRules = eligibilityRules, EligibilityRulesDluc = new DateTime(2026, 1, 1),
+                HealthUpRanks = healthUpRanks
             };
             db.Add(plan);
             await db.SaveChangesAsync();

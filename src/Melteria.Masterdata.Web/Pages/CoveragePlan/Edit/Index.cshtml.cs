@@ -28,6 +28,8 @@ namespace Melteria.Masterdata.Web.Pages.CoveragePlan.Edit
 {
     public class IndexModel : MasterdataPageModel
     {
+        /// <summary>The view names the health-up ranks as hp-obj="Model.teState.CompanyHealthUpRules".</summary>
+        public IndexModel Model => this;
         [HiddenInput]
         [BindProperty(SupportsGet = true, Name = "id")]
         public string CoveragePlanId { get; set; }

@@ -6,12 +6,15 @@ using Melteria.Masterdata.Concessions.Dto;
 using Melteria.Masterdata.CoveragePlan;
 using Melteria.Masterdata.CoveragePlan.Dto;
 using Melteria.Masterdata.CoveragePlans.Dto;
+using Melteria.Masterdata.HealthUpRanks;
+using Melteria.Masterdata.HealthUpRanks.Dto;
 using Microsoft.AspNetCore.Mvc;
 
 namespace Melteria.Masterdata.Web.Pages.CoveragePlan.Read;
 
 /// <summary>Shows a stored coverage plan.</summary>
-public class PreviewModel(ICoveragePlanAppService coveragePlanAppService, IEligibilityRuleAppService eligibilityRuleAppService) : MasterdataPageModel
+public class PreviewModel(ICoveragePlanAppService coveragePlanAppService, IEligibilityRuleAppService eligibilityRuleAppService,
+    IHealthUpRankAppService healthUpRankAppService) : MasterdataPageModel
 {
     [BindProperty(SupportsGet = true)]
     public Guid Id { get; set; }
@@ -21,6 +24,7 @@ public class PreviewModel(ICoveragePlanAppService coveragePlanAppService, IEligi
     public ConcessionPageFormData Concessions { get; set; }
     public EligibilityRulesDto EligibilityRules { get; set; }
     public List<DocumentDto> Documents { get; set; }
+    public List<HealthUpRankDto> Ranks { get; set; }
 
     public async Task OnGetAsync()
     {
@@ -29,5 +33,6 @@ public class PreviewModel(ICoveragePlanAppService coveragePlanAppService, IEligi
         Concessions = await coveragePlanAppService.GetConcessionPageInitials(Id);
         EligibilityRules = (await eligibilityRuleAppService.GetEligibilityRules(Id)).Item1;
         Documents = await coveragePlanAppService.GetDocileFiles(Id);
+        Ranks = await healthUpRankAppService.GetHealthUpRanksByCoveragePlanId(Id);
     }
 }
