@@ -1,5 +1,6 @@
 using System.Net;
 using System.Text;
+using System.Text.RegularExpressions;
 using Melteria.Masterdata.Enums;
 using Melteria.Masterdata.Providers;
 using Microsoft.EntityFrameworkCore;
@@ -16,7 +17,7 @@ public class ProviderTests
     public ProviderTests(MasterdataFactory factory) => this.factory = factory;
 
     [Fact]
-    public async Task Edit_page_renders_the_provider_and_its_post_changes_a_field_and_a_branch()
+    public async Task Edit_page_renders_the_provider_and_its_post_changes_a_field_and_a_branch_and_keeps_the_rest()
     {
         var client = await factory.SignInAsync("admin");
         var provider = await StoreProviderAsync();
@@ -24,6 +25,12 @@ public class ProviderTests
 
         var html = await client.GetStringAsync(page);
         var update = JObject.Parse(JsonConvert.SerializeObject(await GetProviderAsync(provider.Id)));
+        // As Index.js does: the page's own text, number and password fields, an empty one as null.
+        foreach (Match input in Regex.Matches(html, "<input type=\"(?:text|number|password)\"[^>]*name=\"Model\\.model\\.(\\w+)\"[^>]*>"))
+        {
+            var value = Regex.Match(input.Value, "value=\"([^\"]*)\"").Groups[1].Value;
+            update[input.Groups[1].Value] = value == "" ? null : value;
+        }
         update["NameEn"] = "North Hospital Group";
         update["Branches"]![1]!["AddressLine"] = "Nile Street 5";
         var posted = await MasterdataFactory.PostFileAsync(client, page, null, null, new()
@@ -39,6 +46,10 @@ public class ProviderTests
         Assert.Equal(HttpStatusCode.Redirect, posted.StatusCode);
         Assert.Equal("North Hospital Group", stored.NameEn);
         Assert.Equal(["Street 1", "Nile Street 5"], stored.Branches.Select(branch => branch.AddressLine));
+        Assert.Equal((250000.75m, 14m, "311122233300003", "EINV-9", "ERP-44", "deltaportal"),
+            (stored.MaximumAnnualLimit, stored.DeductionTaxPercentage, stored.TaxId, stored.EinvoiceIntegrationCode, stored.ERPIntegrationCode, stored.PortalLoginUserName));
+        Assert.Equal("delta-secret", await factory.WithServiceAsync<MasterdataDbContext, string>(async db =>
+            (await db.Set<Providers.Provider>().SingleAsync(entity => entity.Id == provider.Id)).PortalLoginPassword));
     }
 
     [Fact]
@@ -124,7 +135,8 @@ public class ProviderTests
         {
             var provider = new Providers.Provider
             {
-                NameEn = "North Hospital",
+                NameEn = "North Hospital", MaximumAnnualLimit = 250000.75m, DeductionTaxPercentage = 14, TaxId = "311122233300003",
+                EinvoiceIntegrationCode = "EINV-9", ERPIntegrationCode = "ERP-44", PortalLoginUserName = "deltaportal", PortalLoginPassword = "delta-secret",
                 Branches =
                 [
                     new() { NameAr = "East", AddressLine = "Street 1", CityName = "Giza", IsActive = true },

@@ -140,10 +140,11 @@ public class ProviderAppService(MasterdataDbContext dbContext, IObjectMapper obj
     public async Task<ProviderDto> UpdateAsync(Guid id, ProviderDto input)
     {
         var provider = await GetEntityAsync(id);
-        var (contractFileName, deductionFileName) = (provider.ContractFileName, provider.DeductionFileName);
+        var (contractFileName, deductionFileName, password) = (provider.ContractFileName, provider.DeductionFileName, provider.PortalLoginPassword);
         ObjectMapper.Map(input, provider);
         provider.ContractFileName = input.ContractFileName ?? contractFileName;
         provider.DeductionFileName = input.DeductionFileName ?? deductionFileName;
+        provider.PortalLoginPassword = string.IsNullOrEmpty(input.PortalLoginPassword) ? password : input.PortalLoginPassword;
         provider.Branches.RemoveAll(branch => input.Branches.All(given => given.Id != branch.Id));
         foreach (var branch in input.Branches)
         {
