@@ -43,7 +43,7 @@ public abstract class MasterdataCrudAppService<TEntity, TDto, TCreateUpdateDto>(
     : MasterdataAppService<TEntity, TDto>(dbContext, objectMapper)
     where TEntity : Entity
 {
-    public async Task<TDto> CreateAsync(TCreateUpdateDto input)
+    public virtual async Task<TDto> CreateAsync(TCreateUpdateDto input)
     {
         var entity = ObjectMapper.Map<TCreateUpdateDto, TEntity>(input);
         DbContext.Add(entity);
@@ -51,7 +51,7 @@ public abstract class MasterdataCrudAppService<TEntity, TDto, TCreateUpdateDto>(
         return await GetDtoAsync(entity.Id);
     }
 
-    public async Task<TDto> UpdateAsync(Guid id, TCreateUpdateDto input)
+    public virtual async Task<TDto> UpdateAsync(Guid id, TCreateUpdateDto input)
     {
         ObjectMapper.Map(input, await GetEntityAsync(id));
         await DbContext.SaveChangesAsync();

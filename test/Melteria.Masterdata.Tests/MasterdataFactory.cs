@@ -25,6 +25,10 @@ public class MasterdataFactory : WebApplicationFactory<Program>
         builder.UseSetting("ConnectionStrings:Default", $"Data Source={databasePath};Pooling=false");
         builder.UseSetting("Abp:Telemetry:IsEnabled", "false");
         builder.UseSetting("FileManagement:Folder", FilesFolder);
+        // The clerk may also open the services pages, and a reader may only list additional info types.
+        builder.UseSetting("Users:clerk:4", "Masterdata.ModalityService");
+        builder.UseSetting("Users:clerk:5", "Masterdata.Service");
+        builder.UseSetting("Users:reader:0", "Masterdata.AdditionalInfoType");
     }
 
     public HttpClient CreateAnonymousClient() => CreateClient(new WebApplicationFactoryClientOptions { AllowAutoRedirect = false });

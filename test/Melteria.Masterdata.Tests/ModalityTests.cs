@@ -15,7 +15,7 @@ public class ModalityTests
     public ModalityTests(MasterdataFactory factory) => this.factory = factory;
 
     [Fact]
-    public async Task Schedule_page_redirects_with_the_feature_off_and_shows_the_modality_with_it_on()
+    public async Task Schedule_page_redirects_with_the_feature_off_and_shows_the_modality_or_the_given_name_with_it_on()
     {
         var modality = await AddAsync(new Modalities.Modality { Name = "CT Scanner", IsScheduleActive = false });
 
@@ -26,11 +26,14 @@ public class ModalityTests
         var off = await client.GetAsync($"/Modality/{modality.Id}/Schedule");
         configuration["Features:ModalityScheduling.Enable"] = "true";
         var on = await client.GetStringAsync($"/Modality/{modality.Id}/Schedule");
+        var unknown = await client.GetAsync($"/Modality/{Guid.NewGuid()}/Schedule?ModalityName=Old%20Scanner");
 
         Assert.Equal(HttpStatusCode.Redirect, off.StatusCode);
         Assert.Equal("/Modality", off.Headers.Location!.OriginalString);
         Assert.Contains("CT Scanner", on);
         Assert.Contains("Scheduling is not active for this modality.", on);
+        Assert.Equal(HttpStatusCode.OK, unknown.StatusCode);
+        Assert.Contains("Old Scanner", await unknown.Content.ReadAsStringAsync());
     }
 
     [Fact]

@@ -41,4 +41,16 @@ public class PlainPageTests
 
         Assert.All(expected, text => Assert.Contains(text, html));
     }
+
+    [Theory]
+    [InlineData("/Service")]
+    [InlineData("/ModalityService")]
+    public async Task Services_page_offers_its_upload_dialog_only_with_the_upload_permission(string url)
+    {
+        var admin = await (await factory.SignInAsync("admin")).GetStringAsync(url);
+        var clerk = await (await factory.SignInAsync("clerk")).GetStringAsync(url);
+
+        Assert.Contains("id=\"btnUpload\"", admin);
+        Assert.DoesNotContain("id=\"btnUpload\"", clerk);
+    }
 }

@@ -115,6 +115,21 @@ public class ProviderTests
         Assert.DoesNotContain("National ID card", remaining);
     }
 
+    [Fact]
+    public async Task Additional_info_types_are_created_and_updated_only_with_those_permissions()
+    {
+        var reader = await factory.SignInAsync("reader");
+        const string api = "/api/app/additional-info-type";
+        var stored = await SendAsync(await factory.SignInAsync("admin"), HttpMethod.Post, api, new { name = "Insurance card" });
+
+        var created = await reader.PostAsync(api, new StringContent("{\"name\":\"Copy\"}", Encoding.UTF8, "application/json"));
+        var updated = await reader.PutAsync($"{api}/{stored["id"]}", new StringContent("{\"name\":\"Changed\"}", Encoding.UTF8, "application/json"));
+
+        Assert.Equal(HttpStatusCode.Forbidden, created.StatusCode);
+        Assert.Equal(HttpStatusCode.Forbidden, updated.StatusCode);
+        Assert.Equal(["Insurance card"], await ListAsync(reader, "name=Insurance"));
+    }
+
     private static async Task<JObject> SendAsync(HttpClient client, HttpMethod method, string url, object body)
     {
         var response = await client.SendAsync(new HttpRequestMessage(method, url)

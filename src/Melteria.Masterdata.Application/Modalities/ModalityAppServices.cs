@@ -65,7 +65,8 @@ public class ModalityProcedureSchedule : ModalitySchedule
 public class ModalityAppService(MasterdataDbContext dbContext, IObjectMapper objectMapper)
     : MasterdataAppService<Modality, ModalityDto>(dbContext, objectMapper), IModalityAppService
 {
-    public async Task<ActionResult<ModalityDto>> GetAsync(Guid id) => await GetDtoAsync(id);
+    public async Task<ActionResult<ModalityDto>> GetAsync(Guid id) =>
+        await DbContext.Set<Modality>().AnyAsync(modality => modality.Id == id) ? await GetDtoAsync(id) : new NotFoundResult();
 }
 
 /// <summary>The list, edit, export and spreadsheet import of one kind of a modality's schedule.</summary>

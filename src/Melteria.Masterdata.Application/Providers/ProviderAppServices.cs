@@ -230,6 +230,12 @@ public class AdditionalInfoTypeAppService(MasterdataDbContext dbContext, IObject
         };
     }
 
+    [Authorize(MasterdataPermissions.AdditionalInfoType.Create)]
+    public override Task<AdditionalInfoTypeDto> CreateAsync(AdditionalInfoTypeDto input) => base.CreateAsync(input);
+
+    [Authorize(MasterdataPermissions.AdditionalInfoType.Update)]
+    public override Task<AdditionalInfoTypeDto> UpdateAsync(Guid id, AdditionalInfoTypeDto input) => base.UpdateAsync(id, input);
+
     [Authorize(MasterdataPermissions.AdditionalInfoType.Update)]
     public Task DeleteAsync(Guid id) => DeleteEntityAsync(id);
 }
