@@ -14,6 +14,8 @@ namespace AbpExt.FileManagement.Files
         Task<FilesDto> UploadAsync(IRemoteStreamContent file);
 
         Task<FilesDto> CreateAsync(CreateUpdateFilesDto input);
+
+        Task<IRemoteStreamContent> DownloadAsync(string fileName);
     }
 
     public class FilesAppService(IConfiguration configuration) : ApplicationService, IFilesAppService
@@ -36,6 +38,18 @@ namespace AbpExt.FileManagement.Files
             var record = new FilesDto { Id = Guid.NewGuid(), FileName = input.FilePath, OriginalName = input.OriginalName, ContentType = input.ContentType };
             await File.WriteAllTextAsync(Path.Combine(Folder, Path.GetFileName(input.FilePath) + ".json"), JsonSerializer.Serialize(new { record, input.Code, input.Description }));
             return record;
+        }
+
+        /// <summary>The stored file under its recorded original name and content type; null when none is recorded.</summary>
+        public async Task<IRemoteStreamContent> DownloadAsync(string fileName)
+        {
+            var path = Path.Combine(Folder, Path.GetFileName(fileName ?? string.Empty));
+            if (!File.Exists(path) || !File.Exists(path + ".json"))
+            {
+                return null;
+            }
+            var record = JsonDocument.Parse(await File.ReadAllTextAsync(path + ".json")).RootElement.GetProperty("record").Deserialize<FilesDto>();
+            return new RemoteStreamContent(File.OpenRead(path), record.OriginalName, record.ContentType);
         }
     }
 

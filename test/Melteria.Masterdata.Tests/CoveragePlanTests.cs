@@ -71,23 +71,26 @@ public class CoveragePlanTests
     }
 
     [Fact]
-    public async Task Accept_of_the_rendered_form_keeps_the_health_up_ranks_as_shown_or_changed()
+    public async Task Accept_and_the_footer_submit_of_the_rendered_form_keep_the_health_up_ranks_as_shown_or_changed()
     {
         var client = await factory.SignInAsync("admin");
         var plan = await StorePlanAsync(null, "[{\"Name\":\"Bronze\",\"Rank\":1},{\"Name\":\"Silver\",\"Rank\":2}]");
-        var fields = Regex.Matches(await client.GetStringAsync($"/CoveragePlan/Edit?id={plan.Id}"), "<input[^>]*name=\"([^\"]+)\"[^>]*value=\"([^\"]*)\"")
+        var html = await client.GetStringAsync($"/CoveragePlan/Edit?id={plan.Id}");
+        var fields = Regex.Matches(html, "<input[^>]*name=\"([^\"]+)\"[^>]*value=\"([^\"]*)\"")
             .DistinctBy(match => match.Groups[1].Value).ToDictionary(match => match.Groups[1].Value, match => match.Groups[2].Value);
+        var footerSubmit = WebUtility.HtmlDecode(Regex.Match(html, "formaction=\"([^\"]+)\">\\s*<i class=\"fas fa-save\"></i>\\s*Submit").Groups[1].Value);
 
         await MasterdataFactory.PostFormAsync(client, $"/CoveragePlan/Edit?id={plan.Id}", fields, "Accept");
         var kept = await client.GetStringAsync($"/CoveragePlan/Read/Preview?id={plan.Id}");
         fields["teState.CompanyHealthUpRules.Ranks[1].Name"] = "Gold";
-        await MasterdataFactory.PostFormAsync(client, $"/CoveragePlan/Edit?id={plan.Id}", fields, "Accept");
-        var changed = await client.GetStringAsync($"/CoveragePlan/Read/Preview?id={plan.Id}");
+        var submitted = await client.PostAsync(footerSubmit, new FormUrlEncodedContent(fields));
+        var changed = await client.GetStringAsync(submitted.Headers.Location!.OriginalString);
 
         Assert.Contains("<li>1 Bronze</li>", kept);
         Assert.Contains("<li>2 Silver</li>", kept);
         Assert.Contains("<li>1 Bronze</li>", changed);
         Assert.Contains("<li>2 Gold</li>", changed);
+        Assert.Equal($"/CoveragePlan/Read/Preview?id={plan.Id}", submitted.Headers.Location.OriginalString);
     }
 
     [Fact]
@@ -104,17 +107,25 @@ public class CoveragePlanTests
     }
 
     [Fact]
-    public async Task Upload_stores_the_sheet_and_its_record()
+    public async Task Uploaded_benefits_file_recorded_on_a_plan_downloads_from_the_edit_page_link()
     {
         var client = await factory.SignInAsync("admin");
+        var plan = await StorePlanAsync(null);
 
-        var response = await MasterdataFactory.PostFileAsync(client, "/CoveragePlan/Upload", new MemoryStream([7, 7, 7]), "lock.xlsx", []);
-        var stored = JObject.Parse(await response.Content.ReadAsStringAsync());
-        var fileName = (string)stored["fileName"]!;
+        var response = await MasterdataFactory.PostFileAsync(client, "/CoveragePlan/Upload", new MemoryStream([7, 0, 7]), "lock.xlsx", []);
+        var fileName = (string)JObject.Parse(await response.Content.ReadAsStringAsync())["fileName"];
+        await AcceptAsync(client, plan.Id, new()
+        {
+            ["teState.CoveragePlanDocuments[0].DocumentName"] = "lock.xlsx",
+            ["teState.CoveragePlanDocuments[0].DownloadTokens[0]"] = fileName,
+        });
+        var href = Regex.Match(await client.GetStringAsync($"/CoveragePlan/Edit?id={plan.Id}"), "class=\"file-name-out\" href=\"([^\"]+)\"").Groups[1].Value;
+        var download = await client.GetAsync(WebUtility.HtmlDecode(href));
+        var unknown = await client.GetAsync("/CoveragePlan/Edit/DownloadTempFile?types=CoveragePlanTempFile&dloctoken=none.xlsx");
 
-        Assert.Equal("lock.xlsx", (string)stored["originalName"]);
-        Assert.Equal([7, 7, 7], await File.ReadAllBytesAsync(Path.Combine(factory.FilesFolder, fileName)));
-        Assert.Contains("\"OriginalName\":\"lock.xlsx\"", await File.ReadAllTextAsync(Path.Combine(factory.FilesFolder, fileName + ".json")));
+        Assert.Equal([7, 0, 7], await download.Content.ReadAsByteArrayAsync());
+        Assert.Equal("lock.xlsx", download.Content.Headers.ContentDisposition!.FileName);
+        Assert.Equal(HttpStatusCode.NotFound, unknown.StatusCode);
     }
 
     private Task<HttpResponseMessage> AcceptAsync(HttpClient client, Guid planId, Dictionary<string, string> fields)

@@ -53,19 +53,23 @@ public class ProviderTests
     }
 
     [Fact]
-    public async Task Contract_file_posted_with_the_provider_is_downloaded_back()
+    public async Task Contract_file_and_a_document_posted_with_the_provider_download_from_their_rendered_links()
     {
         var client = await factory.SignInAsync("admin");
         var provider = await StoreProviderAsync();
         var page = $"/Provider/Edit?id={provider.Id}";
 
-        await MasterdataFactory.PostFileAsync(client, page, new MemoryStream(Encoding.ASCII.GetBytes("%PDF-1.4 contract")), "contract.pdf",
-            new() { ["updateDto"] = JsonConvert.SerializeObject(await GetProviderAsync(provider.Id)) }, "File");
+        foreach (var (content, name, field) in new[] { ("%PDF-1.4 contract", "contract.pdf", "File"), ("licence scan", "licence.png", "DocumentsFiles") })
+        {
+            await MasterdataFactory.PostFileAsync(client, page, new MemoryStream(Encoding.ASCII.GetBytes(content)), name,
+                new() { ["updateDto"] = JsonConvert.SerializeObject(await GetProviderAsync(provider.Id)) }, field);
+        }
         var html = await client.GetStringAsync(page);
-        var download = await client.GetAsync($"/Provider/Edit?fileName=contract.pdf&providerId={provider.Id}&handler=DownloadFile");
+        async Task<string> FollowAsync(string pattern) =>
+            await client.GetStringAsync(WebUtility.HtmlDecode(Regex.Match(html, pattern + " href=\"([^\"]+)\"").Groups[1].Value));
 
-        Assert.Contains("fileName=contract.pdf", html);
-        Assert.Equal("%PDF-1.4 contract", await download.Content.ReadAsStringAsync());
+        Assert.Equal("%PDF-1.4 contract", await FollowAsync("class=\"downloadContractFile\""));
+        Assert.Equal("licence scan", await FollowAsync("<a title=\"licence.png\""));
     }
 
     [Fact]
