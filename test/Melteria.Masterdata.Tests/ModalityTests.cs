@@ -101,6 +101,31 @@ public class ModalityTests
         Assert.Contains($"<option value=\"{serviceId}\">Abdominal scan</option>", procedureDialog);
     }
 
+    [Fact]
+    public async Task Service_and_modality_service_sheets_uploaded_again_update_the_rows_they_name_and_add_the_others()
+    {
+        var client = await factory.SignInAsync("admin");
+        var modality = await AddAsync(new Modalities.Modality { Name = "X-ray" });
+        Guid[] ids = [Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid()];
+        var answers = new List<HttpStatusCode>();
+
+        foreach (var names in new[] { new[] { "Chest", "Knee" }, ["Chest", "Knee, both sides", "Hand"] })
+        {
+            var rows = names.Select((name, index) => (Id: ids[index], Name: name)).ToList();
+            answers.Add((await MasterdataFactory.PostFileAsync(client, "/Service/Upload/Upload",
+                Sheet(rows.Select(row => (object)new { row.Id, row.Name }).ToArray()), "services.xlsx", [])).StatusCode);
+            answers.Add((await MasterdataFactory.PostFileAsync(client, "/ModalityService/Upload",
+                Sheet(rows.Select(row => (object)new { ModalityId = modality.Id, ServiceId = row.Id, ServiceName = row.Name }).ToArray()), "services.xlsx", [])).StatusCode);
+        }
+        var services = await factory.WithServiceAsync<MasterdataDbContext, List<string>>(db =>
+            db.Set<Modalities.Service>().Where(service => ids.Contains(service.Id)).OrderBy(service => service.Name).Select(service => service.Name).ToListAsync());
+        var modalityServices = JObject.Parse(await client.GetStringAsync($"/api/app/modality-service?modalityId={modality.Id}"))["items"]!;
+
+        Assert.All(answers, answer => Assert.Equal(HttpStatusCode.OK, answer));
+        Assert.Equal(["Chest", "Hand", "Knee, both sides"], services);
+        Assert.Equal(["Chest", "Hand", "Knee, both sides"], modalityServices.Select(service => (string)service["serviceName"]));
+    }
+
     private static MemoryStream Sheet(params object[] rows)
     {
         var stream = new MemoryStream();

@@ -142,9 +142,20 @@ public class ModalityServiceAppService(MasterdataDbContext dbContext, IObjectMap
         };
     }
 
+    /// <summary>Stores every row: a stored service of the row's modality under its ServiceId gets the row's name, the others are added.</summary>
     public async Task UploadAsync(IRemoteStreamContent file)
     {
-        dbContext.AddRange(objectMapper.Map<List<ModalityServiceDto>, List<ModalityService>>(await Spreadsheet.ReadAsync<ModalityServiceDto>(file)));
+        var stored = await dbContext.Set<ModalityService>().ToListAsync();
+        foreach (var row in await Spreadsheet.ReadAsync<ModalityServiceDto>(file))
+        {
+            var service = stored.Find(service => service.ModalityId == row.ModalityId && service.ServiceId == row.ServiceId);
+            if (service == null)
+            {
+                stored.Add(service = objectMapper.Map<ModalityServiceDto, ModalityService>(row));
+                dbContext.Add(service);
+            }
+            service.ServiceName = row.ServiceName;
+        }
         await dbContext.SaveChangesAsync();
     }
 }
@@ -152,10 +163,18 @@ public class ModalityServiceAppService(MasterdataDbContext dbContext, IObjectMap
 [Authorize("Masterdata.Service.Upload")]
 public class ServiceServiceAppService(MasterdataDbContext dbContext) : ApplicationService, IServiceServiceAppService
 {
-    /// <summary>Stores every row as a service, keeping the row's Id where it has one.</summary>
+    /// <summary>Stores every row: the stored service under the row's Id gets the row's name, the others are added, keeping the row's Id where it has one.</summary>
     public async Task UploadAsync(IRemoteStreamContent file)
     {
-        dbContext.AddRange((await Spreadsheet.ReadAsync<ServiceDto>(file)).Select(row => new Service { Id = row.Id, Name = row.Name }));
+        foreach (var row in await Spreadsheet.ReadAsync<ServiceDto>(file))
+        {
+            var service = await dbContext.Set<Service>().FindAsync(row.Id);
+            if (service == null)
+            {
+                dbContext.Add(service = new Service { Id = row.Id });
+            }
+            service.Name = row.Name;
+        }
         await dbContext.SaveChangesAsync();
     }
 }
