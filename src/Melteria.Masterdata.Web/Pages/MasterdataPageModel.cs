@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using Microsoft.AspNetCore.Mvc;
 using AbpExt.FileManagement.Files;
 using Melteria.Masterdata.Localization;
 using Volo.Abp.Application.Services;
@@ -39,4 +40,8 @@ public abstract class MasterdataPageModel : AbpPageModel
 
         return fileDto;
     }
+
+    /// <summary>Answers a stored file as an attachment under its own name and content type.</summary>
+    protected FileStreamResult Download(IRemoteStreamContent file) =>
+        base.File(file.GetStream(), string.IsNullOrEmpty(file.ContentType) ? "application/octet-stream" : file.ContentType, file.FileName);
 }

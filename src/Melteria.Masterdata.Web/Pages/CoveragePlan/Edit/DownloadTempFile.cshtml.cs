@@ -13,10 +13,6 @@ public class DownloadTempFileModel : MasterdataPageModel
     public async Task<IActionResult> OnGetAsync(string dloctoken)
     {
         var file = await FilesAppService.DownloadAsync(dloctoken);
-        if (file is null)
-        {
-            return NotFound();
-        }
-        return File(file.GetStream(), string.IsNullOrEmpty(file.ContentType) ? "application/octet-stream" : file.ContentType, file.FileName);
+        return file is null ? NotFound() : Download(file);
     }
 }

@@ -69,11 +69,8 @@ public class IndexModel(IProviderAppService providerAppService) : MasterdataPage
         return RedirectToPage(new { id = provider.Id });
     }
 
-    public async Task<IActionResult> OnGetDownloadFileAsync(string fileName, Guid providerId)
-    {
-        var file = await providerAppService.GetFileAsync(providerId, fileName);
-        return base.File(file.GetStream(), string.IsNullOrEmpty(file.ContentType) ? "application/octet-stream" : file.ContentType, file.FileName);
-    }
+    public async Task<IActionResult> OnGetDownloadFileAsync(string fileName, Guid providerId) =>
+        Download(await providerAppService.GetFileAsync(providerId, fileName));
 
     private Task<string> StoreFileAsync(Guid providerId, IFormFile file) =>
         providerAppService.UploadFileAsync(providerId, new RemoteStreamContent(file.OpenReadStream(), file.FileName, file.ContentType));
