@@ -26,6 +26,7 @@ public class PlainPageTests
     [InlineData("/RefundReason", "Refund reasons", "/RefundReason/CreateEditModal")]
     [InlineData("/CallCenter/CallReasons", "Call reasons", "/CallCenter/CallReasons/CreateEditModal")]
     [InlineData("/CallCenter/CallTypes", "Call types", "/CallCenter/CallTypes/CreateEditModal")]
+    [InlineData("/State?CountryId=33333333-3333-3333-3333-333333333333&CountryName=Egypt", "States", "Egypt", "value=\"33333333-3333-3333-3333-333333333333\"")]
     [InlineData("/City?CountryName=Egypt&StateName=Giza", "Cities", "Egypt", "Giza")]
     [InlineData("/Region?CityName=Dokki&StateName=Giza&CountryName=Egypt&CityId=11111111-1111-1111-1111-111111111111", "Regions", "Dokki", "Giza", "Egypt", "/Region/CreateEditModal?CityId=11111111-1111-1111-1111-111111111111\\u0026CityName=Dokki")]
     [InlineData("/CoveragePlan/CoveragePlanLogs?Id=22222222-2222-2222-2222-222222222222&Name=Gold", "Coverage plan logs", "Gold", "22222222-2222-2222-2222-222222222222")]
