@@ -290,7 +290,7 @@ namespace Melteria.Masterdata.ExclusionMasters.Dto
         public NoteDto Notes { get; set; }
         public List<DocumentDto> Documents { get; set; }
         public EligibleRadio EligibleRadios { get; set; }
-        public UploadMananger UpploadMananger { get; set; }
+        public UploadManager UploadManager { get; set; }
 
         public class EligibleRadio
         {
@@ -299,7 +299,7 @@ namespace Melteria.Masterdata.ExclusionMasters.Dto
         }
     }
 
-    public class UploadMananger
+    public class UploadManager
     {
         public string Name { get; set; }
     }

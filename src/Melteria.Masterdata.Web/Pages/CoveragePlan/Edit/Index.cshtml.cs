@@ -86,7 +86,7 @@ namespace Melteria.Masterdata.Web.Pages.CoveragePlan.Edit
 
             teState = new CoveragePlansFormData()
             {
-                Context = new ContextFormData() { ProductId = ProductId ?? null, ReturnUrl = ReturnUrl, ReturnUrlHash = ReturnUrlHash ?? null },
+                Context = new ContextFormData() { ProductId = ProductId, ReturnUrl = ReturnUrl, ReturnUrlHash = ReturnUrlHash },
                 ProviderId = CoveragePlanDetails.ProvType.Id,
                 ContactInfo = new ContactInformation()
                 {
@@ -144,15 +144,15 @@ namespace Melteria.Masterdata.Web.Pages.CoveragePlan.Edit
 
             // #4 concessions 
             var selectedconcessions = new List<SelectedProvider4ConcessionsDto>();
-            foreach (var porovider in form.ConcessionPage.SelectedProviders)
+            foreach (var provider in form.ConcessionPage.SelectedProviders)
             {
                 var selectedprovider = new SelectedProvider4ConcessionsDto()
                 {
-                    Id = porovider.Id,
-                    Code = porovider.Code,
-                    Name = porovider.Name,
-                    Level = porovider.Model,
-                    ProviderCategory = porovider.Category
+                    Id = provider.Id,
+                    Code = provider.Code,
+                    Name = provider.Name,
+                    Level = provider.Model,
+                    ProviderCategory = provider.Category
                 };
 
                 selectedconcessions.Add(selectedprovider);

@@ -32,12 +32,12 @@ public class IndexModel : MasterdataPageModel
     {
         if (Id != Guid.Empty)
         {
-            var cdto = await _appService.GetAsync(Id);
+            var dto = await _appService.GetAsync(Id);
             // Only Text and Comment are copied from the read DTO into the editable one.
             CallType = new CreateUpdateCallTypeDto
             {
-                Text = cdto.Text,
-                Comment = cdto.Comment
+                Text = dto.Text,
+                Comment = dto.Comment
             };
         }
     }
