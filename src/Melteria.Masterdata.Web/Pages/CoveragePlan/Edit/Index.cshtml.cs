@@ -122,7 +122,7 @@ namespace Melteria.Masterdata.Web.Pages.CoveragePlan.Edit
             return RedirectToPage("../Read/Preview", new { id = CoveragePlanId });
         }
         /// <summary>
-        /// Strut's the data got from the Preview Page and stores them in the database.
+        /// Takes the data got from the Preview Page and stores them in the database.
         ///  Needs to call multiple services to fulfill this need.
         /// </summary>
         /// <param name="form"></param>
@@ -130,19 +130,19 @@ namespace Melteria.Masterdata.Web.Pages.CoveragePlan.Edit
         {
             CoveragePlanDetails ??= await _coveragePlanAppService.GetCoveragePlanById(Guid.Parse(CoveragePlanId));
 
-            // #1 saving basic information
+            // saving basic information
             if (TimeZoneInfo.TryFindSystemTimeZoneById(MelteriaConstants.Time.Zone, out var timeZoneInfo))
             {
                 var basicInfoDto = form.ConvertToDto(timeZoneInfo);
                 await _coveragePlansAppService.SaveCoveragesPrimaryInformation(basicInfoDto);
             }
 
-            // #2 saving benefits.
+            // saving benefits.
             var benefitsDto = FormModel.ConvertToDto(form);
             benefitsDto.Name = $"{CoveragePlanDetails.ProductName} | {CoveragePlanDetails.ProdYear} | {CoveragePlanDetails.ProvType.Name} | {MelteriaConstants.CoveragePlan.Benefits}";
 
 
-            // #4 concessions 
+            // concessions 
             var selectedconcessions = new List<SelectedProvider4ConcessionsDto>();
             foreach (var provider in form.ConcessionPage.SelectedProviders)
             {
@@ -176,7 +176,7 @@ namespace Melteria.Masterdata.Web.Pages.CoveragePlan.Edit
 
 
 
-            // #6 saving eligibility rules
+            // saving eligibility rules
             if (form.EligibilityRules is not null && form.EligibilityRulesDluc != DateTime.MinValue)
             {
                 var eligibilityRulesDto = new SaveEligibilityRules()
@@ -190,7 +190,7 @@ namespace Melteria.Masterdata.Web.Pages.CoveragePlan.Edit
             }
 
 
-            // #9 saving provider documents.
+            // saving provider documents.
             var providerDocuments = new FormDocumentDTO()
             {
                 CommonFiles = new List<AbpExt.FileManagement.Documents.DocumentDto>(),
@@ -209,7 +209,7 @@ namespace Melteria.Masterdata.Web.Pages.CoveragePlan.Edit
             await _coveragePlanAppService.SetProviderDocileFiles(providerDocuments);
 
 
-            // #10 saving document fields (file management)
+            // saving document fields (file management)
             var documents = new FormDocumentDTO();
             documents.CommonFiles = new List<AbpExt.FileManagement.Documents.DocumentDto>();
 
@@ -231,7 +231,6 @@ namespace Melteria.Masterdata.Web.Pages.CoveragePlan.Edit
                 await _coveragePlanAppService.SetProviderDocileFiles(documents, Guid.Parse(CoveragePlanId));
             }
 
-            // end #10
             await _coveragePlansAppService.SaveConcessionPage(concessionPagedto);
 
             await _coveragePlansAppService.SaveBenefits(CoveragePlanId, benefitsDto);
